@@ -62,6 +62,17 @@ public class Program
         // contain that element or nothing renders.
         builder.RootComponents.Add<App>("#app");
 
+        ConfigureServices((builder.Services, builder.Logging, builder.HostEnvironment));
+
+        // Registrations are fixed once Build runs, so every service must be added above this line.
+        await builder.Build().RunAsync();
+    }
+
+    /// <summary>
+    /// The app's service set, given the host builder's parts; the tests build the same set.
+    /// </summary>
+    public static void ConfigureServices((IServiceCollection Services, ILoggingBuilder Logging, IWebAssemblyHostEnvironment HostEnvironment) builder)
+    {
         // Adds CustomLoggerProvider alongside the default providers rather than replacing them.
         builder.Logging.Services.AddSingleton<ILoggerProvider, CustomLoggerProvider>();
 
@@ -367,8 +378,5 @@ public class Program
             var data = JsonSerializer.Deserialize<Dictionary<string, string>>(reader.ReadToEnd());
             return new AssetManifest(data);
         });
-
-        // Registrations are fixed once Build runs, so every service must be added above this line.
-        await builder.Build().RunAsync();
     }
 }

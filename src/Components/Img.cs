@@ -50,7 +50,7 @@ namespace MobileHealthFund.Web.Components
             {
                 _image = Value as IImage;
             }
-            else if (Value is string && ImageType != ImageType.None)
+            else if (Value is string && ImageType != ImageType.Undefined)
             {
                 _image = ImageType == ImageType.Vector ? AssetHelper.GetSvgImg(Value as string) : new Image(Value as string);
             }

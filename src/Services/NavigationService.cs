@@ -22,7 +22,6 @@ using Microsoft.JSInterop;
 using MobileHealthFund.Web.Helpers;
 using MobileHealthFund.Web.Logging;
 
-using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 

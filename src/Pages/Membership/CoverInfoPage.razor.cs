@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Services;
-using MobileHealthFund.Web.ViewModels;
 using FusionCore = Fusion.MobileHealthFund.Core;
 
 namespace MobileHealthFund.Web.Pages.Membership

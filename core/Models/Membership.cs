@@ -1,0 +1,13 @@
+namespace Fusion.MobileHealthFund.Core.Models
+{
+    /// <summary>A membership of the fund and the people it covers.</summary>
+    public class Membership
+    {
+        public string MembershipId { get; set; }
+
+        /// <summary>A suspended membership keeps its details but pays no benefits.</summary>
+        public bool IsSuspended { get; set; }
+
+        public List<Person> People { get; set; } = new List<Person>();
+    }
+}

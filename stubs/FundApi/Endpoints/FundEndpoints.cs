@@ -1,0 +1,13 @@
+using System.Text.Json.Nodes;
+
+namespace FundApi
+{
+    /// <summary>What the member API tells anyone about the fund itself.</summary>
+    public static class FundEndpoints
+    {
+        public static void MapFundEndpoints(this WebApplication app)
+        {
+            app.MapGet("/api/fund/contact", (FundStore store) => Results.Json(store.Fund["contact"], FundStore.JsonOptions));
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using System.Collections.Concurrent;
+using System.Security.Cryptography;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace FundApi
+{
+    /// <summary>
+    /// The stand-in's data: the seed file's members and memberships, read once and then changed in
+    /// memory by what the app sends, plus the sessions and one-time codes it hands out.
+    /// </summary>
+    public class FundStore
+    {
+        public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web);
+
+        /// <summary>How long a session's token is accepted.</summary>
+        public static TimeSpan SessionLength { get; set; } = TimeSpan.FromMinutes(30);
+
+        /// <summary>The seed's "fund" object: what the API tells anyone about the fund.</summary>
+        public JsonObject Fund { get; set; } = new();
+
+        public List<Member> Members { get; set; } = new();
+
+        /// <summary>Each membership as the API answers it, keyed by membership id.</summary>
+        public Dictionary<string, JsonObject> Memberships { get; set; } = new();
+
+        public ConcurrentDictionary<string, Session> Sessions { get; } = new();
+
+        public ConcurrentDictionary<string, PendingSignIn> PendingSignIns { get; } = new();
+
+        /// <summary>Codes from the stand-in's sign-in page, waiting to be exchanged for a token.</summary>
+        public ConcurrentDictionary<string, string> OAuthCodes { get; } = new();
+
+        /// <summary>Where each code the stand-in "sent" went, newest last; tests read it.</summary>
+        public ConcurrentQueue<SentCode> SentCodes { get; } = new();
+
+        public object Lock { get; } = new();
+
+        public static FundStore Load(string path)
+        {
+            var seed = JsonNode.Parse(File.ReadAllText(path)).AsObject();
+            var store = new FundStore
+            {
+                Fund = seed["fund"].AsObject(),
+                Members = seed["members"].Deserialize<List<Member>>(JsonOptions),
+            };
+            foreach (var membership in seed["memberships"].AsArray())
+            {
+                store.Memberships[membership["membershipId"].GetValue<string>()] = membership.DeepClone().AsObject();
+            }
+            return store;
+        }
+
+        public Member FindMember(string username) =>
+            Members.FirstOrDefault(member => string.Equals(member.Username, username?.Trim(), StringComparison.OrdinalIgnoreCase));
+
+        public static string NewToken() => Convert.ToHexString(RandomNumberGenerator.GetBytes(24));
+
+        /// <summary>A fresh code of the given number of digits.</summary>
+        public static string NewCode(int digits = 6) => RandomNumberGenerator.GetInt32(0, (int)Math.Pow(10, digits)).ToString(new string('0', digits));
+
+        /// <summary>Prints the code the way a real API would text or email it, and remembers it.</summary>
+        public void Send(string channel, string destination, string purpose, string code)
+        {
+            SentCodes.Enqueue(new SentCode(channel, destination, purpose, code));
+            Console.WriteLine($"[FundApi] {purpose} code {code} sent by {channel} to {destination}");
+        }
+
+        public Session StartSession(Member member)
+        {
+            var session = new Session(NewToken(), member.MembershipId, member.Username, DateTimeOffset.UtcNow.Add(SessionLength));
+            Sessions[session.Token] = session;
+            return session;
+        }
+
+        /// <summary>The live session whose token the request carries, or null.</summary>
+        public Session SessionOf(HttpContext context)
+        {
+            var header = context.Request.Headers.Authorization.ToString();
+            if (!header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
+            }
+            return Sessions.TryGetValue(header["Bearer ".Length..].Trim(), out var session) && session.ExpiresUtc > DateTimeOffset.UtcNow
+                ? session
+                : null;
+        }
+
+        public static IResult Error(string message, int statusCode = StatusCodes.Status400BadRequest) =>
+            Results.Json(new { message }, JsonOptions, statusCode: statusCode);
+    }
+
+    /// <summary>A member's online access: how they sign in and where codes can be sent.</summary>
+    public class Member
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string MembershipId { get; set; }
+        public int PersonId { get; set; }
+        public string Email { get; set; }
+        public string Mobile { get; set; }
+        public bool Registered { get; set; } = true;
+    }
+
+    public record Session(string Token, string MembershipId, string Username, DateTimeOffset ExpiresUtc);
+
+    public record PendingSignIn(string MfaToken, string Username, DateTimeOffset ExpiresUtc)
+    {
+        public string Code { get; set; }
+    }
+
+    public record SentCode(string Channel, string Destination, string Purpose, string Code);
+
+    public static class EndpointExtensions
+    {
+        /// <summary>Runs the handler for a signed-in member's session, or answers 401.</summary>
+        public static IResult WithSession(this HttpContext context, Func<Session, IResult> handler)
+        {
+            var session = context.RequestServices.GetRequiredService<FundStore>().SessionOf(context);
+            return session is null ? FundStore.Error("Your session has expired. Please sign in again.", StatusCodes.Status401Unauthorized) : handler(session);
+        }
+    }
+}
