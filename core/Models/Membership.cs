@@ -9,5 +9,10 @@ namespace Fusion.MobileHealthFund.Core.Models
         public bool IsSuspended { get; set; }
 
         public List<Person> People { get; set; } = new List<Person>();
+
+        public Person PolicyHolder => People.FirstOrDefault(person => person.IsPolicyHolder);
+
+        /// <summary>The people the signed-in member may see the details of.</summary>
+        public List<Person> CoveredPeople => People.Where(person => !person.IsPrivate).ToList();
     }
 }

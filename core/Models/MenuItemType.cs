@@ -4,6 +4,8 @@ namespace Fusion.MobileHealthFund.Core.Models
     public enum MenuItemType
     {
         Home,
+        /// <summary>The group of the membership's own pages.</summary>
+        Membership,
         ViewPolicy,
         ViewMembers,
         ChangeCover,
@@ -22,6 +24,8 @@ namespace Fusion.MobileHealthFund.Core.Models
         RebateDeclaration,
         TaxStatements,
         ChangePassword,
+        /// <summary>The group of help and contact pages.</summary>
+        Help,
         HelpAndFaqs,
         Contact,
         Feedback,

@@ -68,10 +68,5 @@ namespace Fusion.MobileHealthFund.Core.Services
             var details = new DeviceDetails(_deviceInfo.Model, _deviceInfo.Manufacturer, _deviceInfo.Platform.ToString(), _deviceInfo.VersionString);
             return Api<IMembershipApi>().UpdateDeviceDetails(details, cancellationToken);
         }
-
-        public Task<Tuple<List<InboxMessage>, int?>> GetInboxMessages(string searchText, int? personId, string typeCode, string messageId, int page, int pageSize, CancellationToken cancellationToken, bool unreadOnly)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -117,6 +117,17 @@ namespace MobileHealthFund.Web.Helpers
             }
         }
 
+        /// <summary>
+        /// Replaces the shared menu, initialises it, then tells static PropertyChanged listeners, so
+        /// the menu they render has its entries for the member signed in now.
+        /// </summary>
+        public static async Task SetMenuViewModel(MenuViewModel viewModel)
+        {
+            _menuViewModel = viewModel;
+            await viewModel.Initialize();
+            NotifyPropertyChanged(nameof(MenuViewModel));
+        }
+
         public DashboardViewModel DashboardViewModel
         {
             get

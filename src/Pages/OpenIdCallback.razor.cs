@@ -1,7 +1,5 @@
 using Blazored.Modal;
 using Blazored.Modal.Services;
-using Essential.Interfaces;
-using Fusion.MobileHealthFund.Core.Enums;
 using Fusion.MobileHealthFund.Core.Helpers;
 using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels;

@@ -466,8 +466,9 @@ namespace MobileHealthFund.Web.Services
             {
                 NavigationHelper.SetDashboardViewModel(dashboardViewModel);
             }
-            else if (viewmodel is MenuViewModel)
+            else if (viewmodel is MenuViewModel menuViewModel)
             {
+                await NavigationHelper.SetMenuViewModel(menuViewModel);
             }
             else
             {

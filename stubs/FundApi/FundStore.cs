@@ -39,6 +39,7 @@ namespace FundApi
         public static FundStore Load(string path)
         {
             var seed = JsonNode.Parse(File.ReadAllText(path)).AsObject();
+            ResolveRelativeDates(seed, DateTime.Today);
             var store = new FundStore
             {
                 Fund = seed["fund"].AsObject(),
@@ -49,6 +50,60 @@ namespace FundApi
                 store.Memberships[membership["membershipId"].GetValue<string>()] = membership.DeepClone().AsObject();
             }
             return store;
+        }
+
+        /// <summary>
+        /// Seed values such as "today-30d" or "today+2m" become that day's date, so the seed stays
+        /// current: claims stay recent and premiums keep their due dates.
+        /// </summary>
+        public static void ResolveRelativeDates(JsonNode node, DateTime today)
+        {
+            switch (node)
+            {
+                case JsonObject obj:
+                    foreach (var (key, value) in obj.ToList())
+                    {
+                        if (value is JsonValue v && v.TryGetValue<string>(out var text) && TryRelativeDate(text, today, out var date))
+                            obj[key] = date;
+                        else
+                            ResolveRelativeDates(value, today);
+                    }
+                    break;
+                case JsonArray array:
+                    for (var i = 0; i < array.Count; i++)
+                    {
+                        if (array[i] is JsonValue v && v.TryGetValue<string>(out var text) && TryRelativeDate(text, today, out var date))
+                            array[i] = date;
+                        else
+                            ResolveRelativeDates(array[i], today);
+                    }
+                    break;
+            }
+        }
+
+        private static bool TryRelativeDate(string text, DateTime today, out string date)
+        {
+            date = null;
+            var match = System.Text.RegularExpressions.Regex.Match(text, @"^today(?:([+-]\d+)([dmy]))?$");
+            if (!match.Success)
+            {
+                return false;
+            }
+            var day = today;
+            if (match.Groups[1].Success)
+            {
+                var amount = int.Parse(match.Groups[1].Value);
+                day = match.Groups[2].Value switch { "d" => day.AddDays(amount), "m" => day.AddMonths(amount), _ => day.AddYears(amount) };
+            }
+            date = day.ToString("yyyy-MM-dd");
+            return true;
+        }
+
+        /// <summary>The given person's display name on a membership.</summary>
+        public static string PersonName(JsonObject membership, int personId)
+        {
+            var person = membership["people"].AsArray().FirstOrDefault(p => (int)p["personId"] == personId);
+            return person is null ? null : $"{person["givenName"]} {person["surname"]}";
         }
 
         public Member FindMember(string username) =>

@@ -12,6 +12,7 @@ app.UseCors();
 app.MapAuthEndpoints();
 app.MapMembershipEndpoints();
 app.MapFundEndpoints();
+app.MapDashboardEndpoints();
 app.MapPost("/Exceptions", (ExceptionReport report, ILogger<FundStore> logger) =>
 {
     logger.LogWarning("App reported: {Message}", report.Message);

@@ -1,8 +1,11 @@
+using System.Reflection;
 using System.Text.Json;
 using Blazored.LocalStorage;
 using Bunit;
 using FundApi;
 using Fusion.MobileHealthFund.Core.Helpers;
+using Fusion.MobileHealthFund.Core.ViewModels;
+using Fusion.MobileHealthFund.Core.ViewModels.SignIn;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
@@ -32,6 +35,9 @@ namespace MobileHealthFund.Tests
                 options.HttpMessageHandlerBuilderActions.Add(handlers => handlers.PrimaryHandler = _fundApi.Server.CreateHandler()));
             NavigationHelper.MainNavigationStack.Clear();
             NavigationHelper.ModalNavigationStack.Clear();
+            // The pages of earlier tests stay subscribed to NavigationHelper's static event.
+            typeof(NavigationHelper).GetField(nameof(NavigationHelper.PropertyChanged), BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            MFACodeEntryViewModel.ResendWaitSeconds = 0;
         }
 
         public BunitContext Context { get; } = new BunitContext();
@@ -46,6 +52,33 @@ namespace MobileHealthFund.Tests
         public FundStore Store => _fundApi.Services.GetRequiredService<FundStore>();
 
         public T Get<T>() where T : notnull => Context.Services.GetRequiredService<T>();
+
+        /// <summary>
+        /// Signs in through the sign-in view models up to the code entry page, the code sent by the
+        /// member's first way of receiving one.
+        /// </summary>
+        public async Task<MFACodeEntryViewModel> StartSignIn(string username, string password, ViewModelNavigationParameters goOnTo = null)
+        {
+            var signIn = Get<SignInViewModel>();
+            signIn.Prepare(goOnTo);
+            signIn.Username = username;
+            signIn.Password = password;
+            await signIn.SignInCommand.ExecuteAsync();
+            var delivery = (MFACodeDeliverySelectionViewModel)NavigationHelper.MainNavigationStack.Last();
+            delivery.SelectedMfaAuth = delivery.AvailableMfaAuthenticators.First();
+            await delivery.NextCommand.ExecuteAsync();
+            return (MFACodeEntryViewModel)NavigationHelper.MainNavigationStack.Last();
+        }
+
+        /// <summary>Signs a member in through the sign-in view models, as the given person of the membership.</summary>
+        public async Task SignIn(string username, string password, int personId)
+        {
+            var entry = await StartSignIn(username, password);
+            entry.Code = LastSentCode;
+            await entry.NextCommand.ExecuteAsync();
+            await Get<IUserSettings>().SetPersonId(personId);
+            NavigationHelper.MainNavigationStack.Clear();
+        }
 
         /// <summary>The last code the stand-in "sent".</summary>
         public string LastSentCode => Store.SentCodes.Last().Code;

@@ -5,7 +5,6 @@ using System;
 using System.Threading.Tasks;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Models;
-using MvvmCross.Platforms.Wasm.Base;
 using Fusion.MobileHealthFund.Core.ViewModels.SignIn;
 
 namespace MobileHealthFund.Web.Pages.SignIn

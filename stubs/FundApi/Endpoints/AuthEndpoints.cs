@@ -64,6 +64,12 @@ namespace FundApi
                 return TokenResult(store.StartSession(member));
             });
 
+            app.MapPost("/api/auth/signout", (HttpContext context, FundStore store) => context.WithSession(session =>
+            {
+                store.Sessions.TryRemove(session.Token, out _);
+                return Results.NoContent();
+            }));
+
             app.MapGet("/oauth/authorize", (string redirect_uri) => Results.Content(SignInPage(redirect_uri, null), "text/html"));
 
             app.MapPost("/oauth/authorize", async (HttpContext context, FundStore store) =>
