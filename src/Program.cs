@@ -62,6 +62,9 @@ public class Program
         // contain that element or nothing renders.
         builder.RootComponents.Add<App>("#app");
 
+        // The member API's address comes from wwwroot/appsettings.json where it is set there.
+        FundConfiguration.BaseApiUrl = builder.Configuration["FundApi:BaseApiUrl"] ?? FundConfiguration.BaseApiUrl;
+
         ConfigureServices((builder.Services, builder.Logging, builder.HostEnvironment));
 
         // Registrations are fixed once Build runs, so every service must be added above this line.

@@ -2,14 +2,20 @@ namespace Fusion.MobileHealthFund.Core.Helpers
 {
     /// <summary>
     /// Where the fund's member API lives and how members sign in. BaseApiUrl points at the member API
-    /// on this machine; a host or test may set it before the app starts.
+    /// on this machine; the web app's appsettings.json or a test may set it before the app starts.
     /// </summary>
     public static class FundConfiguration
     {
         public static string BaseApiUrl { get; set; } = "http://localhost:5080";
 
-        /// <summary>The secondary API is served by the same member API.</summary>
-        public static string SecondaryBaseApiUrl { get; set; } = BaseApiUrl;
+        private static string _secondaryBaseApiUrl;
+
+        /// <summary>The secondary API; unless set, the member API serves it too.</summary>
+        public static string SecondaryBaseApiUrl
+        {
+            get => _secondaryBaseApiUrl ?? BaseApiUrl;
+            set => _secondaryBaseApiUrl = value;
+        }
 
         public static AuthenticationConfiguration Authentication { get; set; } = new AuthenticationConfiguration();
     }

@@ -1,7 +1,6 @@
 using Blazored.LocalStorage;
 using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Models;
-using Fusion.MobileHealthFund.Core.Services.Interfaces;
 using Fusion.MobileHealthFund.Core.ViewModels;
 using Fusion.MobileHealthFund.Core.ViewModels.Inbox;
 using Microsoft.AspNetCore.Components;

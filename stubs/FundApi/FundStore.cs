@@ -36,9 +36,27 @@ namespace FundApi
 
         public object Lock { get; } = new();
 
+        /// <summary>
+        /// Reads the seed file, merging in the other .json files beside it: each holds
+        /// "memberships" keyed by membership id with more fields for them, and may add "fund"
+        /// fields and "members". Arrays are appended to, objects merged.
+        /// </summary>
         public static FundStore Load(string path)
         {
             var seed = JsonNode.Parse(File.ReadAllText(path)).AsObject();
+            foreach (var extra in Directory.GetFiles(Path.GetDirectoryName(path), "*.json").Where(file => Path.GetFileName(file) != Path.GetFileName(path)).OrderBy(file => file))
+            {
+                var part = JsonNode.Parse(File.ReadAllText(extra)).AsObject();
+                foreach (var (id, fields) in part["memberships"]?.AsObject() ?? new JsonObject())
+                {
+                    Merge(seed["memberships"].AsArray().First(m => (string)m["membershipId"] == id).AsObject(), fields.AsObject());
+                }
+                Merge(seed["fund"].AsObject(), part["fund"]?.AsObject() ?? new JsonObject());
+                foreach (var member in part["members"]?.AsArray() ?? new JsonArray())
+                {
+                    seed["members"].AsArray().Add(member.DeepClone());
+                }
+            }
             ResolveRelativeDates(seed, DateTime.Today);
             var store = new FundStore
             {
@@ -50,6 +68,19 @@ namespace FundApi
                 store.Memberships[membership["membershipId"].GetValue<string>()] = membership.DeepClone().AsObject();
             }
             return store;
+        }
+
+        private static void Merge(JsonObject target, JsonObject source)
+        {
+            foreach (var (key, value) in source)
+            {
+                if (target[key] is JsonArray array && value is JsonArray items)
+                    foreach (var item in items) array.Add(item.DeepClone());
+                else if (target[key] is JsonObject obj && value is JsonObject fields)
+                    Merge(obj, fields);
+                else
+                    target[key] = value?.DeepClone();
+            }
         }
 
         /// <summary>
@@ -165,6 +196,12 @@ namespace FundApi
     }
 
     public record SentCode(string Channel, string Destination, string Purpose, string Code);
+
+    /// <summary>A job's endpoints; Program maps every class that implements it.</summary>
+    public interface IEndpoints
+    {
+        void Map(WebApplication app);
+    }
 
     public static class EndpointExtensions
     {

@@ -9,10 +9,11 @@ builder.Services.AddCors(options => options.AddDefaultPolicy(policy => policy.Al
 var app = builder.Build();
 app.UseCors();
 
-app.MapAuthEndpoints();
-app.MapMembershipEndpoints();
-app.MapFundEndpoints();
-app.MapDashboardEndpoints();
+// Each job's endpoints live in their own IEndpoints class under Endpoints/.
+foreach (var type in typeof(Program).Assembly.GetTypes().Where(type => typeof(IEndpoints).IsAssignableFrom(type) && type.IsClass))
+{
+    ((IEndpoints)Activator.CreateInstance(type)).Map(app);
+}
 app.MapPost("/Exceptions", (ExceptionReport report, ILogger<FundStore> logger) =>
 {
     logger.LogWarning("App reported: {Message}", report.Message);

@@ -6,7 +6,7 @@ namespace FundApi
     /// Sign-in: username and password, then a one-time code sent by SMS or email; and a plain
     /// sign-in page whose code the app exchanges for a token.
     /// </summary>
-    public static class AuthEndpoints
+    public class AuthEndpoints : IEndpoints
     {
         public record SignInRequest(string Username, string Password);
         public record MfaChallengeRequest(string MfaToken, string AuthenticatorId);
@@ -15,7 +15,7 @@ namespace FundApi
 
         private static readonly TimeSpan SignInLength = TimeSpan.FromMinutes(10);
 
-        public static void MapAuthEndpoints(this WebApplication app)
+        public void Map(WebApplication app)
         {
             app.MapPost("/api/auth/signin", (SignInRequest request, FundStore store) =>
             {

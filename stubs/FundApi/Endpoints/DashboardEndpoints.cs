@@ -3,9 +3,9 @@ using System.Text.Json.Nodes;
 namespace FundApi
 {
     /// <summary>The signed-in member's plan, claims, benefit limits, messages and notices.</summary>
-    public static class DashboardEndpoints
+    public class DashboardEndpoints : IEndpoints
     {
-        public static void MapDashboardEndpoints(this WebApplication app)
+        public void Map(WebApplication app)
         {
             app.MapGet("/api/policy/plan", (HttpContext context, FundStore store) => context.WithSession(session =>
             {

@@ -3,9 +3,9 @@ using System.Text.Json.Nodes;
 namespace FundApi
 {
     /// <summary>What the member API tells anyone about the fund itself.</summary>
-    public static class FundEndpoints
+    public class FundEndpoints : IEndpoints
     {
-        public static void MapFundEndpoints(this WebApplication app)
+        public void Map(WebApplication app)
         {
             app.MapGet("/api/fund/contact", (FundStore store) => Results.Json(store.Fund["contact"], FundStore.JsonOptions));
         }

@@ -3,14 +3,14 @@ using System.Text.Json.Nodes;
 namespace FundApi
 {
     /// <summary>The signed-in member's membership and the people on it, and the device they use.</summary>
-    public static class MembershipEndpoints
+    public class MembershipEndpoints : IEndpoints
     {
         public record DeviceDetails(string Model, string Manufacturer, string Platform, string Version);
 
         /// <summary>The fields of a seeded membership that GET /api/membership answers.</summary>
         private static readonly string[] MembershipFields = { "membershipId", "isSuspended", "people" };
 
-        public static void MapMembershipEndpoints(this WebApplication app)
+        public void Map(WebApplication app)
         {
             app.MapGet("/api/membership", (HttpContext context, FundStore store) => context.WithSession(session =>
             {
