@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace Fusion.MobileHealthFund.Core.Models
 {
     public enum ClaimStatus
@@ -43,6 +45,17 @@ namespace Fusion.MobileHealthFund.Core.Models
         public ClaimProvider Provider { get; set; }
 
         public ClaimService Service { get; set; }
+
+        /// <summary>Set by the fund where the benefit is not to be shown, such as one not yet assessed.</summary>
+        public bool HideBenefitAmount { get; set; }
+
+        /// <summary>What the provider charged, e.g. "$1,250.00".</summary>
+        public string FeeDisplayText => AmountText(ChargeAmount);
+
+        /// <summary>What Medicare pays, or empty when it pays nothing.</summary>
+        public string MedicareBenefitDisplayText => MedicareBenefitAmount is decimal amount ? AmountText(amount) : string.Empty;
+
+        private static string AmountText(decimal amount) => $"${amount.ToString("#,##0.00", CultureInfo.InvariantCulture)}";
     }
 
     /// <summary>Who gave the service.</summary>

@@ -1,5 +1,6 @@
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.Services;
+using MvvmCross.Commands;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels
 {
@@ -16,6 +17,9 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
 
         public ClaimSearchViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.SearchClaims;
+            Subtitle = Resources.MenuClaimsHistory;
+            ViewClaimCommand = new MvxAsyncCommand<Claim>(claim => NavigationService.Navigate<ClaimViewModel, Claim>(claim));
         }
 
         public Models.Membership Membership { get => _membership; set => SetProperty(ref _membership, value); }
@@ -27,5 +31,30 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
         public DateSearchType ClaimDateSearchType { get => _claimDateSearchType; set => SetProperty(ref _claimDateSearchType, value); }
         public DateTime? CustomServiceFromDate { get => _customServiceFromDate; set => SetProperty(ref _customServiceFromDate, value); }
         public DateTime? CustomServiceToDate { get => _customServiceToDate; set => SetProperty(ref _customServiceToDate, value); }
+
+        /// <summary>The fund has a page on how to claim, offered to a member with no claims yet.</summary>
+        public bool HelpVisible => true;
+
+        public IMvxAsyncCommand<Claim> ViewClaimCommand { get; }
+
+        /// <summary>
+        /// Loads the people and claim types to search by. The search starts on the person signed in
+        /// and every claim type, and keeps what the member has picked when it loads again.
+        /// </summary>
+        public override async Task Initialize()
+        {
+            await base.Initialize();
+            await RunBusy(async () =>
+            {
+                Membership = await DataService.GetMembership(default);
+                var personId = await UserSettings.GetPersonId();
+                SelectedPerson ??= Membership.People.FirstOrDefault(person => person.PersonId == personId)
+                    ?? Membership.PolicyHolder
+                    ?? Membership.People.FirstOrDefault();
+                var claimTypes = await DataService.GetClaimTypes(default);
+                ClaimTypes = claimTypes.Prepend(new ClaimType { Name = Resources.AllClaimTypes }).ToList();
+                SelectedType ??= ClaimTypes.First();
+            });
+        }
     }
 }

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.ViewModels;
+using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Extensions;
 using MobileHealthFund.Web.Shared;
 using System;
