@@ -23,5 +23,8 @@ namespace Fusion.MobileHealthFund.Core.Models
         public string AttachmentId { get; set; }
 
         public string FileName { get; set; }
+
+        /// <summary>The file's name without its extension, e.g. "Claim statement".</summary>
+        public string Name => Path.GetFileNameWithoutExtension(FileName);
     }
 }

@@ -13,9 +13,9 @@ namespace Fusion.MobileHealthFund.Core.Services
         public Task<List<BenefitLimitSpeciality>> GetBenefitLimits(int personId, CancellationToken cancellationToken) =>
             Api<IDashboardApi>().GetBenefitLimits(personId, cancellationToken);
 
-        public async Task<Tuple<List<InboxMessage>, int?>> GetInboxMessages(string searchText, int? personId, string typeCode, string messageId, int page, int pageSize, CancellationToken cancellationToken, bool unreadOnly)
+        public async Task<Tuple<List<InboxMessage>, int?>> GetInboxMessages(DateTime? fromDate, DateTime? toDate, string typeCode, string messageId, int page, int pageSize, CancellationToken cancellationToken, bool unreadOnly, int startIndex = 0, int count = 0, bool isPaging = false)
         {
-            var result = await Api<IDashboardApi>().GetInboxMessages(searchText, personId, typeCode, messageId, page, pageSize, unreadOnly, cancellationToken);
+            var result = await Api<IDashboardApi>().GetInboxMessages(fromDate, toDate, typeCode, messageId, isPaging ? 1 : page, isPaging ? count : pageSize, unreadOnly, isPaging ? startIndex : null, cancellationToken);
             return Tuple.Create(result.Messages, (int?)result.Total);
         }
 

@@ -30,8 +30,8 @@ namespace Fusion.MobileHealthFund.Core.Services
 
         /// <summary>
         /// A page of the member's messages, filtered by any of the values given, and the number of
-        /// messages that match.
+        /// messages that match. With isPaging, the count messages from startIndex instead.
         /// </summary>
-        Task<Tuple<List<InboxMessage>, int?>> GetInboxMessages(string searchText, int? personId, string typeCode, string messageId, int page, int pageSize, CancellationToken cancellationToken, bool unreadOnly);
+        Task<Tuple<List<InboxMessage>, int?>> GetInboxMessages(DateTime? fromDate, DateTime? toDate, string typeCode, string messageId, int page, int pageSize, CancellationToken cancellationToken, bool unreadOnly, int startIndex = 0, int count = 0, bool isPaging = false);
     }
 }

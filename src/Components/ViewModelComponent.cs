@@ -30,6 +30,11 @@ namespace MobileHealthFund.Web.Components
 
         [Inject] protected IJSRuntime JS { get; set; } = default!;
 
+        private readonly CancellationTokenSource _abort = new();
+
+        /// <summary>Cancelled when the page goes away, for work the page starts that should stop with it.</summary>
+        protected CancellationToken Abort => _abort.Token;
+
         /// <summary>False while a signed-out member is on the way to sign in; nothing renders then.</summary>
         protected bool IsViewModelReady { get; private set; }
 
@@ -104,6 +109,7 @@ namespace MobileHealthFund.Web.Components
 
         public virtual void Dispose()
         {
+            _abort.Cancel();
             if (!IsViewModelReady)
             {
                 return;

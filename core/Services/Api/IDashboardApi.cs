@@ -16,7 +16,7 @@ namespace Fusion.MobileHealthFund.Core.Services.Api
         Task<List<BenefitLimitSpeciality>> GetBenefitLimits(int personId, CancellationToken cancellationToken);
 
         [Get("/api/inbox/messages")]
-        Task<InboxMessagePage> GetInboxMessages(string searchText, int? personId, string typeCode, string messageId, int page, int pageSize, bool unreadOnly, CancellationToken cancellationToken);
+        Task<InboxMessagePage> GetInboxMessages([Query(Format = "yyyy-MM-dd")] DateTime? fromDate, [Query(Format = "yyyy-MM-dd")] DateTime? toDate, string typeCode, string messageId, int page, int pageSize, bool unreadOnly, int? skip, CancellationToken cancellationToken);
 
         [Get("/api/alerts/current")]
         Task<Alert> GetCurrentAlert(CancellationToken cancellationToken);

@@ -10,13 +10,19 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Inbox
         private DateSearchType _dateSearchType;
         private DateTime? _fromDate;
         private DateTime? _toDate;
+        private InboxMessageType _selectedType;
 
         public InboxSearchViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.SearchInbox;
+            Subtitle = Resources.Inbox;
         }
 
         public DateSearchType DateSearchType { get => _dateSearchType; set => SetProperty(ref _dateSearchType, value); }
         public DateTime? FromDate { get => _fromDate; set => SetProperty(ref _fromDate, value); }
         public DateTime? ToDate { get => _toDate; set => SetProperty(ref _toDate, value); }
+
+        /// <summary>The kind of message searched for, or null for every kind.</summary>
+        public InboxMessageType SelectedType { get => _selectedType; set => SetProperty(ref _selectedType, value); }
     }
 }

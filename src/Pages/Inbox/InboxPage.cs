@@ -13,7 +13,6 @@ using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels.Inbox;
 using Fusion.MobileHealthFund.Core.ViewModels;
-using Fusion.MobileHealthFund.Core.Utils;
 
 using MobileHealthFund.Web.Shared;
 using MobileHealthFund.Web.Components;

@@ -62,7 +62,7 @@ namespace FundApi
                 }
             }));
 
-            app.MapGet("/api/inbox/messages", (HttpContext context, FundStore store, string searchText, int? personId, string typeCode, string messageId, int? page, int? pageSize, bool? unreadOnly) => context.WithSession(session =>
+            app.MapGet("/api/inbox/messages", (HttpContext context, FundStore store, string searchText, int? personId, string typeCode, string messageId, int? page, int? pageSize, bool? unreadOnly, DateTime? fromDate, DateTime? toDate, int? skip) => context.WithSession(session =>
             {
                 lock (store.Lock)
                 {
@@ -73,13 +73,15 @@ namespace FundApi
                         .Where(message => string.IsNullOrWhiteSpace(typeCode) || string.Equals((string)message["typeCode"], typeCode, StringComparison.OrdinalIgnoreCase))
                         .Where(message => personId is null or 0 || (int?)message["personId"] == personId)
                         .Where(message => unreadOnly != true || !(bool)message["isRead"])
+                        .Where(message => fromDate is null || DateTime.Parse((string)message["dateCreated"]) >= fromDate.Value.Date)
+                        .Where(message => toDate is null || DateTime.Parse((string)message["dateCreated"]) <= toDate.Value.Date)
                         .Where(message => string.IsNullOrWhiteSpace(searchText)
                             || ((string)message["subject"] ?? "").Contains(searchText, StringComparison.OrdinalIgnoreCase)
                             || ((string)message["body"] ?? "").Contains(searchText, StringComparison.OrdinalIgnoreCase))
                         .OrderByDescending(message => DateTime.Parse((string)message["dateCreated"]))
                         .ToList();
                     var size = Math.Max(1, pageSize ?? 10);
-                    var messages = matches.Skip((Math.Max(1, page ?? 1) - 1) * size).Take(size).Select(message =>
+                    var messages = matches.Skip(skip ?? (Math.Max(1, page ?? 1) - 1) * size).Take(size).Select(message =>
                     {
                         var answer = message.DeepClone().AsObject();
                         answer["personName"] = message["personId"] is null ? null : FundStore.PersonName(membership, (int)message["personId"]);
