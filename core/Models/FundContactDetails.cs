@@ -13,5 +13,11 @@ namespace Fusion.MobileHealthFund.Core.Models
         public string Website { get; set; }
 
         public string FacebookPageName { get; set; }
+
+        /// <summary>Where members book an appointment at the fund's dental centres.</summary>
+        public string DentalAppointmentUrl { get; set; }
+
+        /// <summary>Where members book an appointment at the fund's eye care centres.</summary>
+        public string OpticalAppointmentUrl { get; set; }
     }
 }

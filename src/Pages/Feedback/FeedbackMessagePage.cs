@@ -11,11 +11,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components.Web;
 using MvvmCross.ViewModels;
-using MobileHealthFund.Web.Shared.App;
-using Fusion.MobileHealthFund.Core.ViewModels.Claims;
 using Xamarin.Essentials;
 using Microsoft.AspNetCore.Components.Forms;
-using Fusion.MobileHealthFund.Core.Utils;
 using Fusion.MobileHealthFund.Core.ViewModels.Feedback;
 
 namespace MobileHealthFund.Web.Pages.Feedback

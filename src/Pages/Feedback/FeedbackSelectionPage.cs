@@ -3,6 +3,7 @@ using Microsoft.JSInterop;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.ViewModels.Feedback;
 using MobileHealthFund.Web.Shared;
+using MobileHealthFund.Web.Components;
 using System;
 using System.Threading.Tasks;
 

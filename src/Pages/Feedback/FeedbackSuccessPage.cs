@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Fusion.MobileHealthFund.Core.ViewModels.Feedback;
 using MobileHealthFund.Web.Shared;
+using MobileHealthFund.Web.Components;
 
 namespace MobileHealthFund.Web.Pages.Feedback
 {

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.ViewModels.Feedback;
 using MobileHealthFund.Web.Shared;
+using MobileHealthFund.Web.Components;
 using System.Threading.Tasks;
 
 namespace MobileHealthFund.Web.Pages.Feedback
