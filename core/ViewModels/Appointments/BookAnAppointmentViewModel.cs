@@ -17,6 +17,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Appointments
         {
             _browser = browser;
             Title = Resources.BookAnAppointmentTitle;
+            Steps = new[] { Resources.BookAnAppointmentTitle };
+            CurrentStep = 1;
             DentalAppointmentCommand = new MvxAsyncCommand(() => Book(_contactDetails.DentalAppointmentUrl));
             OpticalAppointmentCommand = new MvxAsyncCommand(() => Book(_contactDetails.OpticalAppointmentUrl));
         }

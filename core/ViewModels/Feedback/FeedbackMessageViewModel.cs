@@ -11,6 +11,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Feedback
         public FeedbackMessageViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
             Title = Resources.AppFeedback;
+            Steps = FeedbackSelectionViewModel.FeedbackSteps;
+            CurrentStep = 2;
             NextCommand = new MvxAsyncCommand(Next);
         }
 

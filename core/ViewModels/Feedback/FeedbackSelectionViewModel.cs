@@ -11,8 +11,13 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Feedback
         public FeedbackSelectionViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
             Title = Resources.AppFeedback;
+            Steps = FeedbackSteps;
+            CurrentStep = 1;
             NextCommand = new MvxAsyncCommand(() => NavigationService.Navigate<FeedbackMessageViewModel, FeedbackModel>(Model));
         }
+
+        /// <summary>The feedback flow's steps: this page, the message and the review.</summary>
+        public static string[] FeedbackSteps { get; } = { Resources.Type, Resources.YourFeedback, Resources.FeedbackStepReview };
 
         /// <summary>The feedback the flow builds up and sends.</summary>
         public FeedbackModel Model { get; } = new FeedbackModel();

@@ -16,6 +16,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Feedback
         public FeedbackSummaryViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
             Title = Resources.AppFeedback;
+            Steps = FeedbackSelectionViewModel.FeedbackSteps;
+            CurrentStep = 3;
             NextButtonText = Resources.Submit;
             SubmitCommand = new MvxAsyncCommand(Submit);
         }

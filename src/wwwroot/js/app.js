@@ -30,9 +30,10 @@ function logEvent(name, parameters) {
     console.debug('analytics', name, parameters);
 }
 
-// content is a byte array, which interop hands over as a Uint8Array.
+// content is a byte array, which interop hands over as a Uint8Array, or the bytes as base64 text.
 function saveAsFile(fileName, content) {
-    const blob = new Blob([content], { type: 'application/octet-stream' });
+    const bytes = typeof content === 'string' ? Uint8Array.from(atob(content), c => c.charCodeAt(0)) : content;
+    const blob = new Blob([bytes], { type: 'application/octet-stream' });
     const link = document.createElement('a');
     link.href = URL.createObjectURL(blob);
     link.download = fileName;
