@@ -18,7 +18,7 @@ namespace MobileHealthFund.Tests
             Assert.Contains("1 July 2025 to 30 June 2026", page.FindAll("a.download-button")[0].TextContent);
             Assert.Contains("1 July 2024 to 30 June 2025", page.FindAll("a.download-button")[1].TextContent);
 
-            page.FindAll("a.download-button")[1].Click();
+            page.WaitForAssertion(() => page.FindAll("a.download-button")[1].Click(), TimeSpan.FromSeconds(10));
 
             page.WaitForAssertion(() => app.Context.JSInterop.VerifyInvoke("saveAsFile"), TimeSpan.FromSeconds(10));
             var save = app.Context.JSInterop.VerifyInvoke("saveAsFile");
@@ -29,6 +29,9 @@ namespace MobileHealthFund.Tests
             Assert.Contains("(Sam Nguyen)", pdf);
             Assert.Contains("$10,512.60", pdf);
             Assert.EndsWith("%%EOF\n", pdf);
+
+            page.Find("select").Change("204");
+            page.WaitForAssertion(() => Assert.Contains("You don't have any statements.", page.Markup), TimeSpan.FromSeconds(10));
         }
     }
 }

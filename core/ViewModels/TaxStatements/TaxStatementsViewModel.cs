@@ -17,6 +17,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.TaxStatements
         public TaxStatementsViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
             Title = Resources.MenuTaxStatements;
+            // The card's title, beside which the page's person selector shows.
+            Subtitle = Resources.TaxStatementsSubtitle;
             DownloadTaxStatementCommand = new MvxAsyncCommand<TaxStatement>(DownloadTaxStatement);
             UpdateMemberCommand = new MvxAsyncCommand<int>(UpdateMember);
         }
