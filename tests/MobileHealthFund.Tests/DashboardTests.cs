@@ -41,10 +41,13 @@ namespace MobileHealthFund.Tests
             var menu = app.Context.Render<Menu>(parameters => parameters.Add(p => p.ViewModel, menuViewModel));
             menu.Find("#main-menu__sign-out-button").Click();
 
-            menu.WaitForAssertion(() => Assert.Empty(app.Store.Sessions), TimeSpan.FromSeconds(10));
+            menu.WaitForAssertion(() =>
+            {
+                Assert.Empty(app.Store.Sessions);
+                Assert.Equal(app.Get<NavigationManager>().BaseUri, app.Get<NavigationManager>().Uri);
+            }, TimeSpan.FromSeconds(10));
             Assert.False(app.Get<IAuthenticationHelper>().IsAuthenticated);
             Assert.Null(await app.Get<IUserSettings>().GetToken());
-            Assert.Equal(app.Get<NavigationManager>().BaseUri, app.Get<NavigationManager>().Uri);
         }
 
         [Fact]
