@@ -3,10 +3,12 @@ using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
 {
-    public class UpdateResearchSurveyCommsPrefs : BaseViewModel
+    /// <summary>Changes how the person receives research and surveys.</summary>
+    public class UpdateResearchSurveyCommsPrefs : UpdateCommsPrefsViewModel
     {
         public UpdateResearchSurveyCommsPrefs(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.MembershipCommsPrefsResearchSurveys;
         }
     }
 }

@@ -3,10 +3,12 @@ using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
 {
-    public class UpdateServiceCoverCommsPrefs : BaseViewModel
+    /// <summary>Changes how the person receives service and cover notices.</summary>
+    public class UpdateServiceCoverCommsPrefs : UpdateCommsPrefsViewModel
     {
         public UpdateServiceCoverCommsPrefs(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.MembershipCommsPrefsServiceCover;
         }
     }
 }

@@ -6,6 +6,7 @@ using Fusion.MobileHealthFund.Core.ViewModels;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Shared;
+using Alert = MobileHealthFund.Web.Shared.Alert;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 

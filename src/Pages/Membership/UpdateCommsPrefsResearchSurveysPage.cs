@@ -5,11 +5,11 @@ using System.Threading.Tasks;
 using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using MobileHealthFund.Web.Components;
-using MobileHealthFund.Web.Components.FormItem;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Fusion.MobileHealthFund.Core.Models;
 using MobileHealthFund.Web.Shared;
+using Alert = MobileHealthFund.Web.Shared.Alert;
 
 namespace MobileHealthFund.Web.Pages.Membership;
 
@@ -66,8 +66,8 @@ public class UpdateCommsPrefsResearchSurveysPage : AbstractUpdateCommsPrefs<Upda
                     __builder2.CloseElement();
                 }
                 __builder2.OpenComponent<RadioGroup<bool>>(18);
-                __builder2.AddAttribute(19, "Label", "ResearchParticipationAnswer");
-                __builder2.AddAttribute(20, "Items", RadioOptions);
+                __builder2.AddAttribute(19, "Name", "ResearchParticipationAnswer");
+                __builder2.AddAttribute(20, "Options", RadioOptions);
                 // Value, ValueChanged and ValueExpression together bind the radio group two ways
                 // to Research. The choice is saved only through UpdateFunction.
                 __builder2.AddAttribute(21, "Value", ViewModel.CommsPrefs.Research);
