@@ -21,9 +21,9 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         {
             Title = Resources.MenuCommunicationPreferences;
             Subtitle = Resources.CommsPrefsFor;
-            UpdateServiceCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdateServiceCoverCommsPrefs, UpdateCommsPrefsParameter>(Parameter()));
-            UpdatePromosOffersCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdatePromosOffersCommsPrefs, UpdateCommsPrefsParameter>(Parameter()));
-            UpdateResearchSurveyCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdateResearchSurveyCommsPrefs, UpdateCommsPrefsParameter>(Parameter()));
+            UpdateServiceCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdateServiceCoverCommsPrefs, UpdateCommsPrefsParameter>(Parameter()), IsLoaded);
+            UpdatePromosOffersCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdatePromosOffersCommsPrefs, UpdateCommsPrefsParameter>(Parameter()), IsLoaded);
+            UpdateResearchSurveyCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdateResearchSurveyCommsPrefs, UpdateCommsPrefsParameter>(Parameter()), IsLoaded);
             UpdateMemberOnWebCommand = new MvxAsyncCommand<int>(UpdateMember);
         }
 
@@ -81,6 +81,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
                 details.HomeAddress != null || details.PostalAddress != null);
             CommsPrefs = await DataService.GetCommsPrefs(SelectedPerson.PersonId, default);
         }
+
+        private bool IsLoaded() => _contactMethods != null;
 
         private UpdateCommsPrefsParameter Parameter() => _contactMethods with { CommsPrefs = CommsPrefs.Copy() };
 
