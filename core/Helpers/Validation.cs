@@ -55,5 +55,9 @@ namespace Fusion.MobileHealthFund.Core.Helpers
             var sum = weights.Select((weight, i) => weight * (digits[i] - '0')).Sum();
             return sum % 10 == digits[8] - '0' && digits[9] != '0';
         }
+
+        /// <summary>At least 8 characters, with an uppercase letter, a lowercase letter and a number (Resources.PasswordRequirements).</summary>
+        public static bool IsValidPassword(string password) =>
+            password != null && password.Length >= 8 && password.Any(char.IsUpper) && password.Any(char.IsLower) && password.Any(char.IsDigit);
     }
 }

@@ -4,6 +4,8 @@ namespace Fusion.MobileHealthFund.Core.Models
     {
         Sms,
         Email,
+        None,
+        Unknown,
     }
 
     /// <summary>A way the member can be sent a one-time code: a phone or an email address.</summary>

@@ -8,7 +8,6 @@ using Fusion.MobileHealthFund.Core.ViewModels;
 using MobileHealthFund.Web.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using MobileHealthFund.Web.Utils;
 using MvvmCross;
 using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Models;

@@ -9,7 +9,6 @@ using MobileHealthFund.Web.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using MvvmCross.IoC;
 
 namespace MobileHealthFund.Web.Pages.SignIn
 {

@@ -97,7 +97,7 @@ namespace FundApi
         }
 
         /// <summary>The member's phone and email, with most of each hidden.</summary>
-        private static List<object> Authenticators(Member member)
+        internal static List<object> Authenticators(Member member)
         {
             var authenticators = new List<object>();
             if (!string.IsNullOrWhiteSpace(member.Mobile))
