@@ -137,6 +137,14 @@ namespace FundApi
             return person is null ? null : $"{person["givenName"]} {person["surname"]}";
         }
 
+        /// <summary>
+        /// The registered member signing in: a membership may have several, each with its own
+        /// password, who all sign in with the membership ID (or their own username).
+        /// </summary>
+        public Member SignInMember(string login, string password) =>
+            Members.FirstOrDefault(member => member.Registered && member.Password == password
+                && (string.Equals(member.Username, login?.Trim(), StringComparison.OrdinalIgnoreCase) || member.MembershipId == login?.Trim()));
+
         public Member FindMember(string username) =>
             Members.FirstOrDefault(member => string.Equals(member.Username, username?.Trim(), StringComparison.OrdinalIgnoreCase));
 

@@ -21,7 +21,7 @@ namespace MobileHealthFund.Tests
             var inputs = page.FindAll("input");
             inputs[0].Input(membershipId);
             inputs[1].Input(lastName);
-            inputs[2].Input(dateOfBirth);
+            inputs[2].Change(dateOfBirth);
             page.Find("form").Submit();
             return page;
         }

@@ -56,7 +56,7 @@ namespace MobileHealthFund.Tests
             success.Find(".base-page__button button").Click();
             Assert.Equal(navigation.BaseUri, navigation.Uri);
 
-            await app.SignIn("20000002-202", "Bridge#2026", 202);
+            await app.SignIn("20000002", "Bridge#2026", 202);
             Assert.True(app.Get<IAuthenticationHelper>().IsAuthenticated);
         }
 

@@ -19,8 +19,8 @@ namespace FundApi
         {
             app.MapPost("/api/auth/signin", (SignInRequest request, FundStore store) =>
             {
-                var member = store.FindMember(request.Username);
-                if (member is null || !member.Registered || member.Password != request.Password)
+                var member = store.SignInMember(request.Username, request.Password);
+                if (member is null)
                 {
                     return FundStore.Error("The membership ID or password you entered is incorrect.");
                 }
@@ -76,8 +76,8 @@ namespace FundApi
             {
                 var form = await context.Request.ReadFormAsync();
                 var redirectUri = form["redirect_uri"].ToString();
-                var member = store.FindMember(form["username"]);
-                if (member is null || !member.Registered || member.Password != form["password"])
+                var member = store.SignInMember(form["username"], form["password"]);
+                if (member is null)
                 {
                     return Results.Content(SignInPage(redirectUri, "The membership ID or password you entered is incorrect."), "text/html");
                 }
