@@ -168,6 +168,7 @@ public class Program
         builder.Services.AddTransient<EnterStartDateViewModel>();
         builder.Services.AddTransient<UpdateCoverReviewViewModel>();
         builder.Services.AddTransient<UpdateCoverErrorViewModel>();
+        builder.Services.AddTransient<ConfirmSwitchCoverViewModel>();
         builder.Services.AddTransient<MembersViewModel>();
         builder.Services.AddTransient<CoverViewModel>();
         builder.Services.AddTransient<CoverSearchViewModel>();

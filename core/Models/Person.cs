@@ -54,5 +54,15 @@ namespace Fusion.MobileHealthFund.Core.Models
         public string FullName => string.Join(" ", new[] { GivenName, Surname }.Where(part => !string.IsNullOrWhiteSpace(part)));
 
         public string Name => FullName;
+
+        public CoverStatus Status { get; set; }
+
+        /// <summary>When the person's cover on the membership ends, if it is set to end.</summary>
+        public DateTime? DateCoverExpires { get; set; }
+
+        public bool ShowCoverExpires => DateCoverExpires != null;
+
+        /// <summary>A student dependant whose yearly student declaration is due.</summary>
+        public bool ShowStudentDeclarationRenewal { get; set; }
     }
 }

@@ -4,8 +4,6 @@ using Fusion.MobileHealthFund.Core.ViewModels;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using MobileHealthFund.Web.Helpers;
-using MobileHealthFund.Web.Interfaces;
-using MobileHealthFund.Web.Utilities;
 using System;
 using System.Threading.Tasks;
 

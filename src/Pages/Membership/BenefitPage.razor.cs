@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Services;
-using MobileHealthFund.Web.ViewModels;
 using Refit;
 using System.Net.Http;
 using FusionCore = Fusion.MobileHealthFund.Core;

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
-using MobileHealthFund.Web.ViewModels;
 using FusionCore = Fusion.MobileHealthFund.Core;
 
 namespace MobileHealthFund.Web.Pages.Membership

@@ -1,7 +1,7 @@
 namespace MobileHealthFund.Web.Pages.Membership;
 
 using Fusion.MobileHealthFund.Core.Models;
-using Fusion.MobileHealthFund.Core.Resources;
+using GenericMessages = Fusion.MobileHealthFund.Core.Resources;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using Helpers;
 using Microsoft.AspNetCore.Components;

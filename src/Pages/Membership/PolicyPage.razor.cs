@@ -1,9 +1,10 @@
 namespace MobileHealthFund.Web.Pages.Membership;
 
-using Fusion.MobileHealthFund.Core.Resources;
+using GenericMessages = Fusion.MobileHealthFund.Core.Resources;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using Microsoft.AspNetCore.Components;
 using Shared;
+using MobileHealthFund.Web.Components;
 
 [Route("/membership/policy")]
 [Layout(typeof(MenuLayout))]

@@ -11,6 +11,7 @@ using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Helpers;
 using MobileHealthFund.Web.Models;
 using MobileHealthFund.Web.Shared;
+using Alert = MobileHealthFund.Web.Shared.Alert;
 
 namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
 {

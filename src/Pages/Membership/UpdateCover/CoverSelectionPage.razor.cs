@@ -11,6 +11,7 @@ using MobileHealthFund.Web.Helpers;
 using MobileHealthFund.Web.Services;
 using MobileHealthFund.Web.Shared;
 using MvvmCross.Commands;
+using MobileHealthFund.Web.Components;
 
 namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
 {

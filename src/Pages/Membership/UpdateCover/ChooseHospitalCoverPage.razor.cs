@@ -76,6 +76,7 @@ namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
                 }
             }
 
+            ViewModel.ChangeCoverRequestHelper.SelectedHospitalCode = Value.ChangeCoverId;
             await ViewModel.SelectCoverCommand.ExecuteAsync(Value.HospitalCoverCode);
 
             this.StateHasChanged();

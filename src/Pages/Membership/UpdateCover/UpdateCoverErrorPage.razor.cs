@@ -3,6 +3,7 @@ using Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover;
 using Microsoft.AspNetCore.Components;
 using MobileHealthFund.Web.Helpers;
 using MobileHealthFund.Web.Shared;
+using MobileHealthFund.Web.Components;
 
 namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
 {

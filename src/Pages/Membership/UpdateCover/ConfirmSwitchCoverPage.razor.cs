@@ -4,6 +4,7 @@ using Blazored.Modal;
 using Blazored.Modal.Services;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover;
 using Microsoft.AspNetCore.Components;
+using MobileHealthFund.Web.Components;
 
 namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
 {

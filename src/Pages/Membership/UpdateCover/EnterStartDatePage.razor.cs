@@ -6,6 +6,7 @@ using Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using MobileHealthFund.Web.Shared;
+using MobileHealthFund.Web.Components;
 
 namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
 {
