@@ -33,6 +33,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         {
             Title = Resources.YourCover;
             Subtitle = Resources.MenuWhatsCovered;
+            // Busy from the start: the page reads the plan, so it shows its details only once loaded.
+            IsBusy = true;
             RequestHospitalCallbackCommand = new MvxAsyncCommand(() => RequestCallback(HospitalTopic));
             RequestCoverReviewCallbackCommand = new MvxAsyncCommand(() => RequestCallback(ReviewTopic));
             RequestExtrasCallbackCommand = new MvxAsyncCommand(() => RequestCallback(ExtrasTopic));
@@ -92,8 +94,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
 
         public bool ShowExcluded => Cover?.Hospital?.ExcludedCategories.Count > 0;
 
-        /// <summary>A search opens the groups it found categories in.</summary>
-        public bool IncludedExpanded => ShowSearchKeyword && IncludedCount > 0;
+        /// <summary>Included starts open; a search opens the groups it found categories in.</summary>
+        public bool IncludedExpanded => !ShowSearchKeyword || IncludedCount > 0;
 
         public bool RestrictedExpanded => ShowSearchKeyword && RestrictedCount > 0;
 

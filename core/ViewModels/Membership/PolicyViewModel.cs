@@ -28,6 +28,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             _browser = browser;
             Title = Resources.MenuPolicyDetails;
             Subtitle = Resources.YourPolicy;
+            // Busy from the start: the page reads the plan, so it shows its details only once loaded.
+            IsBusy = true;
             RetryFunction = Load;
             EditFrequencyCommand = new MvxAsyncCommand(() => NavigationService.Navigate<UpdateContributionFrequencyViewModel>());
             ChangeCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<CoverSelectionViewModel>());
