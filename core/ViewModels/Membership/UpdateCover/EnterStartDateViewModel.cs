@@ -21,7 +21,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover
         /// <summary>The date field found the date typed outside the range, or unreadable.</summary>
         public bool HasInvalidEffectiveDate { get => _hasInvalidEffectiveDate; set => SetProperty(ref _hasInvalidEffectiveDate, value); }
 
-        public static DateTime LatestStartDate => DateTime.Today.AddMonths(2);
+        private static DateTime LatestStartDate => DateTime.Today.AddMonths(2);
 
         public IMvxAsyncCommand NextCommand { get; }
 

@@ -88,6 +88,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover
         /// <summary>Premiums paid only to a day already past.</summary>
         public string ArrearText => UpdatedPlan?.DatePaidTo < DateTime.Today ? Resources.UpdateCoverArrears : null;
 
+        /// <summary>The plan holds no amount owing, so the alert shows its text alone.</summary>
         public double IsArrearAmount => 0;
 
         public IMvxAsyncCommand NextCommand { get; }
