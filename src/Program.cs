@@ -305,6 +305,7 @@ public class Program
         builder.Services.AddTransient<SpousePartnerViewModel>();
         builder.Services.AddTransient<PreviousHealthFundDetailsViewModel>();
         builder.Services.AddTransient<AddPeopleReviewViewModel>();
+        builder.Services.AddTransient<ConfirmAddDependentViewModel>();
 
         // The unnamed HttpClient points at the app's own origin, for fetching files served
         // alongside the app rather than calling the fund API.

@@ -25,7 +25,6 @@ namespace Fusion.MobileHealthFund.Core.Models
         None,
         NoIcon,
         Amount,
-        Calendar,
         CardScan,
         CardTypeMasterCard,
         CardTypeVisa,
@@ -57,5 +56,7 @@ namespace Fusion.MobileHealthFund.Core.Models
         Dropdown = DropDown,
         /// <summary>A password field, which starts with its text hidden: the same as ShowPassword.</summary>
         Password = ShowPassword,
+        /// <summary>A date field with its picker: the same as DatePicker.</summary>
+        Calendar = DatePicker,
     }
 }

@@ -1,12 +1,15 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.Dependant
 {
-    public class DependantFamilyCoverSuccessViewModel : BaseViewModel
+    /// <summary>The end of the family cover request.</summary>
+    public class DependantFamilyCoverSuccessViewModel : DependantFlowViewModel
     {
         public DependantFamilyCoverSuccessViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.ReviewFamilyCover;
         }
+
+        public string BodyLabel => string.Format(Resources.FamilyCoverSuccessMessage, Person?.GivenName, Details.CoverStartDateString);
     }
 }

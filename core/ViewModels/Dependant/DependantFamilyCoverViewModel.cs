@@ -1,12 +1,28 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
+using MvvmCross.Commands;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.Dependant
 {
-    public class DependantFamilyCoverViewModel : BaseViewModel
+    /// <summary>Whether to keep an adult dependant who is not studying on family cover, or end their cover.</summary>
+    public class DependantFamilyCoverViewModel : DependantFlowViewModel
     {
         public DependantFamilyCoverViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.ReviewFamilyCover;
+            ContinueFamilyCoverCommand = new MvxAsyncCommand(() => GoTo<DependantFamilyCoverDateViewModel>());
+            EndCoverCommand = new MvxAsyncCommand(() =>
+            {
+                Details.DirectFromCoveragePage = false;
+                return GoTo<DependantEndCoverViewModel>();
+            });
         }
+
+        public string BodyLabel => string.Format(Resources.FamilyCoverQuestion, GivenName);
+
+        public string SubtextLabel => string.Format(Resources.FamilyCoverQuestionDetails, Person?.GivenName, Details.Rules.MaxDependentAge);
+
+        public IMvxAsyncCommand ContinueFamilyCoverCommand { get; }
+
+        public IMvxAsyncCommand EndCoverCommand { get; }
     }
 }

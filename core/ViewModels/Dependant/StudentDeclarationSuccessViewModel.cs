@@ -1,12 +1,15 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.Dependant
 {
-    public class StudentDeclarationSuccessViewModel : BaseViewModel
+    /// <summary>The end of the student declaration.</summary>
+    public class StudentDeclarationSuccessViewModel : DependantFlowViewModel
     {
         public StudentDeclarationSuccessViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
+            Title = Resources.StudentDeclarationTitle;
         }
+
+        public string BodyLabel => string.Format(Resources.StudentDeclarationSuccessMessage, Person?.GivenName);
     }
 }

@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Shared;
+using Alert = MobileHealthFund.Web.Shared.Alert;
 
 namespace MobileHealthFund.Web.Pages.Membership.AddPeople;
 

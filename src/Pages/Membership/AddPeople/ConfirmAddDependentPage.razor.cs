@@ -1,7 +1,7 @@
 using Blazored.Modal;
 using Blazored.Modal.Services;
 using Fusion.MobileHealthFund.Core;
-using Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover;
+using Fusion.MobileHealthFund.Core.ViewModels.Membership.AddPeople;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;

@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Shared;
+using Alert = MobileHealthFund.Web.Shared.Alert;
 using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership.AddPeople;

@@ -7,6 +7,7 @@ using Microsoft.JSInterop;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership.AddPeople;
 using Fusion.MobileHealthFund.Core;
 using MobileHealthFund.Web.Shared;
+using Alert = MobileHealthFund.Web.Shared.Alert;
 using Fusion.MobileHealthFund.Core.Models;
 
 namespace MobileHealthFund.Web.Pages.Membership.AddPeople;
@@ -61,7 +62,7 @@ public class SpousePartnerPage : ViewModelComponent<SpousePartnerViewModel>
         // A blank first item that is disabled lets the field start empty without letting the user
         // pick blank again once a relationship is chosen.
         builder.AddAttribute(12, "SelectableItems", ViewModel.NewPerson.SelectableRelationships);
-        builder.AddAttribute(13, "EntryIconType", EntryIconType.Contact);
+        builder.AddAttribute(13, "EntryIconType", EntryIconType.Dropdown);
         builder.AddAttribute(14, "ErrorText", ViewModel.RelationShipErrorMessage);
         builder.AddAttribute(15, "IncludeBlankSelectableItem", true);
         builder.AddAttribute(16, "DisableBlankSelectableItem", true);
@@ -74,7 +75,7 @@ public class SpousePartnerPage : ViewModelComponent<SpousePartnerViewModel>
         // Gender options come from the enum rather than a list. The selected value still travels
         // as text through GenderText.
         builder.AddAttribute(22, "EnumType", typeof(Gender));
-        builder.AddAttribute(23, "EntryIconType", EntryIconType.Contact);
+        builder.AddAttribute(23, "EntryIconType", EntryIconType.Dropdown);
         builder.AddAttribute(24, "ErrorText", ViewModel.GenderErrorMessage);
         builder.AddAttribute(25, "Value", ViewModel.NewPerson.GenderText);
         builder.AddAttribute(26, "ValueChanged", EventCallback.Factory.Create<string>(this, value => ViewModel.NewPerson.GenderText = value));
@@ -84,7 +85,7 @@ public class SpousePartnerPage : ViewModelComponent<SpousePartnerViewModel>
         builder.AddAttribute(29, "Label", Resources.Title);
         builder.AddAttribute(30, "ErrorText", ViewModel.TitleErrorMessage);
         builder.AddAttribute(31, "SelectableItems", ViewModel.NewPerson.SelectableTitles);
-        builder.AddAttribute(32, "EntryIconType", EntryIconType.Contact);
+        builder.AddAttribute(32, "EntryIconType", EntryIconType.Dropdown);
         builder.AddAttribute(33, "IncludeBlankSelectableItem", true);
         builder.AddAttribute(34, "DisableBlankSelectableItem", true);
         builder.AddAttribute(35, "Value", ViewModel.NewPerson.TitleText);
