@@ -17,7 +17,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             Title = Resources.MenuPeopleCovered;
             Subtitle = Resources.Members;
             AddPeopleCommand = new MvxAsyncCommand(() => NavigationService.Navigate<RelationshipQuestionViewModel>());
-            ViewDependantCoverageCommand = new MvxAsyncCommand<Person>(person => NavigationService.Navigate<DependantCoverageViewModel>());
+            ViewDependantCoverageCommand = new MvxAsyncCommand<Person>(person => NavigationService.Navigate<DependantCoverageViewModel, Person>(person));
         }
 
         public List<Person> Members { get => _members; set => SetProperty(ref _members, value); }
