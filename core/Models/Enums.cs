@@ -38,7 +38,6 @@ namespace Fusion.MobileHealthFund.Core.Models
         Disabled,
         DisabledDropdownIcon,
         DropDown,
-        DropDownArrow,
         Edit,
         Email,
         Gender,
@@ -57,5 +56,7 @@ namespace Fusion.MobileHealthFund.Core.Models
         Dropdown = DropDown,
         /// <summary>A password field, which starts with its text hidden: the same as ShowPassword.</summary>
         Password = ShowPassword,
+        /// <summary>A drop-down list, which shows its arrow: the same as DropDown.</summary>
+        DropDownArrow = DropDown,
     }
 }

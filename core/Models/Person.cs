@@ -54,5 +54,8 @@ namespace Fusion.MobileHealthFund.Core.Models
         public string FullName => string.Join(" ", new[] { GivenName, Surname }.Where(part => !string.IsNullOrWhiteSpace(part)));
 
         public string Name => FullName;
+
+        /// <summary>Whether the member has chosen to order this person a membership card.</summary>
+        public bool RequestCard { get; set; }
     }
 }

@@ -23,6 +23,9 @@ namespace Fusion.MobileHealthFund.Core.Models
 
         /// <summary>The product's description document.</summary>
         public string ProductDescriptionUri { get; set; }
+
+        /// <summary>How often premiums are paid: "W", "F", "M", "Q", "H" or "Y".</summary>
+        public string ContributionFrequency { get; set; }
     }
 
     public class ProductRate

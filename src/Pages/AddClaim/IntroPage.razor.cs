@@ -2,6 +2,7 @@ using Fusion.MobileHealthFund.Core.ViewModels.AddClaim;
 using Microsoft.AspNetCore.Components;
 using System;
 using System.Threading.Tasks;
+using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Shared;
 
 namespace MobileHealthFund.Web.Pages.AddClaim

@@ -1,6 +1,7 @@
 using Fusion.MobileHealthFund.Core.ViewModels.AddClaim;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
+using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Shared;
 
 namespace MobileHealthFund.Web.Pages.AddClaim

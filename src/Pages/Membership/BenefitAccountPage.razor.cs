@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Services;
-using MobileHealthFund.Web.ViewModels;
 using MvvmCross;
 using System;
 using System.Threading.Tasks;

@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using MobileHealthFund.Web.Components;
-using MobileHealthFund.Web.ViewModels;
 
 namespace MobileHealthFund.Web.Pages.Membership;
 

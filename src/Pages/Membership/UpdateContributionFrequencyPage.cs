@@ -4,7 +4,6 @@ using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
-using MobileHealthFund.Web.ViewModels;
 
 namespace MobileHealthFund.Web.Pages.Membership;
 

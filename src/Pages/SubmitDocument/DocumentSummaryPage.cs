@@ -4,9 +4,7 @@ using MobileHealthFund.Web.Components;
 using MobileHealthFund.Web.Models;
 using MobileHealthFund.Web.Shared;
 using Fusion.MobileHealthFund.Core;
-using Fusion.MobileHealthFund.Core.Dto;
 using Fusion.MobileHealthFund.Core.Models;
-using Fusion.MobileHealthFund.Core.Responses;
 using Fusion.MobileHealthFund.Core.ViewModels.SubmitDocument;
 
 namespace MobileHealthFund.Web.Pages.SubmitDocument
