@@ -99,6 +99,7 @@ namespace MobileHealthFund.Tests
             Assert.Null(app.Store.Memberships["10000001"]["benefitAccount"]);
 
             account.FindAll("button").First(button => button.TextContent.Contains(Resources.MakeTheSameAsMyContributionAccount)).Click();
+            account.WaitForAssertion(() => Assert.Contains("Commonwealth Bank, Sydney", account.Markup), Wait);
             account.Find("form").Submit();
 
             var claimType = await Flow.Reach<ClaimTypeViewModel>();
