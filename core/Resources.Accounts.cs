@@ -10,7 +10,7 @@ namespace Fusion.MobileHealthFund.Core
         public static string CreditCardNumberInvalid { get; } = "Please enter a valid card number.";
         public static string CreditCardExpiryDateInvalid { get; } = "Please enter an expiry date (MM/YY) that hasn't passed.";
         public static string ContributionAccountNotEditableTitle { get; } = "Contact us to change how you pay";
-        public static string ContributionAccountNotEditableMessage { get; } = "Premiums paid by payroll deduction or invoice can't be changed online. Please [contact us](contact).";
+        public static string ContributionAccountNotEditableMessage { get; } = "Premiums paid by payroll deduction or invoice can't be changed online. Please contact us.";
         public static string FrequencyWeekly { get; } = "Weekly";
         public static string FrequencyFortnightly { get; } = "Fortnightly";
         public static string FrequencyMonthly { get; } = "Monthly";
