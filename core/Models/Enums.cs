@@ -37,7 +37,6 @@ namespace Fusion.MobileHealthFund.Core.Models
         Disabled,
         DisabledDropdownIcon,
         DropDown,
-        DropDownArrow,
         Edit,
         Email,
         Gender,
@@ -58,5 +57,7 @@ namespace Fusion.MobileHealthFund.Core.Models
         Password = ShowPassword,
         /// <summary>A date field with its picker: the same as DatePicker.</summary>
         Calendar = DatePicker,
+        /// <summary>A drop-down list, which shows its arrow: the same as DropDown.</summary>
+        DropDownArrow = DropDown,
     }
 }

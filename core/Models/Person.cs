@@ -64,5 +64,8 @@ namespace Fusion.MobileHealthFund.Core.Models
 
         /// <summary>A student dependant whose yearly student declaration is due.</summary>
         public bool ShowStudentDeclarationRenewal { get; set; }
+
+        /// <summary>Whether the member has chosen to order this person a membership card.</summary>
+        public bool RequestCard { get; set; }
     }
 }
