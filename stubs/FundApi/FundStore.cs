@@ -180,6 +180,9 @@ namespace FundApi
                 : null;
         }
 
+        /// <summary>The node as JSON; nothing as JSON null, which a client reads as nothing rather than as an empty body.</summary>
+        public static IResult JsonOrNull(JsonNode node) => node is null ? Results.Text("null", "application/json") : Results.Json(node, JsonOptions);
+
         public static IResult Error(string message, int statusCode = StatusCodes.Status400BadRequest) =>
             Results.Json(new { message }, JsonOptions, statusCode: statusCode);
     }

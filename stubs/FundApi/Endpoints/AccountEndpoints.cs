@@ -43,9 +43,6 @@ namespace FundApi
             return (new JsonObject { ["accountName"] = name, ["bsb"] = bsb, ["accountNumber"] = number }, null);
         }
 
-        /// <summary>The node as JSON, a missing one as JSON null (an empty body is no JSON at all).</summary>
-        public static IResult JsonOrNull(JsonNode node) => node is null ? Results.Text("null", "application/json") : Results.Json(node, FundStore.JsonOptions);
-
         private static bool IsPolicyHolder(FundStore store, Session session, JsonObject membership)
         {
             var personId = store.FindMember(session.Username)?.PersonId;
@@ -58,7 +55,7 @@ namespace FundApi
             {
                 lock (store.Lock)
                 {
-                    return JsonOrNull(store.Memberships[session.MembershipId]["contributionAccount"]?.DeepClone());
+                    return FundStore.JsonOrNull(store.Memberships[session.MembershipId]["contributionAccount"]?.DeepClone());
                 }
             }));
 
@@ -100,7 +97,7 @@ namespace FundApi
             {
                 lock (store.Lock)
                 {
-                    return JsonOrNull(store.Memberships[session.MembershipId]["benefitAccount"]?.DeepClone());
+                    return FundStore.JsonOrNull(store.Memberships[session.MembershipId]["benefitAccount"]?.DeepClone());
                 }
             }));
 

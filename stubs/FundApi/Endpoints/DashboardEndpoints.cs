@@ -11,7 +11,7 @@ namespace FundApi
             {
                 lock (store.Lock)
                 {
-                    return Results.Json(store.Memberships[session.MembershipId]["plan"]?.DeepClone(), FundStore.JsonOptions);
+                    return FundStore.JsonOrNull(store.Memberships[session.MembershipId]["plan"]?.DeepClone());
                 }
             }));
 
@@ -101,7 +101,7 @@ namespace FundApi
                 {
                     var alert = (store.Memberships[session.MembershipId]["alerts"]?.AsArray() ?? new JsonArray())
                         .FirstOrDefault(a => a["dismissed"]?.GetValue<bool>() != true);
-                    return Results.Json(alert?.DeepClone(), FundStore.JsonOptions);
+                    return FundStore.JsonOrNull(alert?.DeepClone());
                 }
             }));
 

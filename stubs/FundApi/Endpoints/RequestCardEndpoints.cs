@@ -13,7 +13,7 @@ namespace FundApi
             {
                 lock (store.Lock)
                 {
-                    return AccountEndpoints.JsonOrNull(store.Memberships[session.MembershipId]["postalAddress"]?.DeepClone());
+                    return FundStore.JsonOrNull(store.Memberships[session.MembershipId]["postalAddress"]?.DeepClone());
                 }
             }));
 

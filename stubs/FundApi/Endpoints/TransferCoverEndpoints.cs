@@ -19,7 +19,7 @@ namespace FundApi
             {
                 lock (store.Lock)
                 {
-                    return Results.Json(store.Memberships[session.MembershipId]["transferRequests"]?[personId.ToString()]?.DeepClone(), FundStore.JsonOptions);
+                    return FundStore.JsonOrNull(store.Memberships[session.MembershipId]["transferRequests"]?[personId.ToString()]?.DeepClone());
                 }
             }));
 
