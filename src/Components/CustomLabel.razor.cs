@@ -72,7 +72,7 @@ public class CustomLabel : ComponentBase
 
     private async Task ButtonClicked()
     {
-        if (EntryIconType == EntryIconType.Edit && Function != null)
+        if (Function != null)
             await Function.Invoke();
     }
 }

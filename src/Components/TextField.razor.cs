@@ -122,7 +122,7 @@ namespace MobileHealthFund.Web.Components
                     PaymentAmountChanged.InvokeAsync(value);
                 }
 
-                if (EntryIconType == EntryIconType.DatePicker)
+                if (EntryIconType == EntryIconType.DatePicker || EntryIconType == EntryIconType.Calendar)
                 {
                     // Parsing is exact "dd/MM/yyyy", so "5/3/2024" fails and reaches the format
                     // error below, while "05/03/2024" parses. The range checks that follow compare

@@ -36,6 +36,9 @@ namespace FundApi
 
         public object Lock { get; } = new();
 
+        /// <summary>The card payment gateway's stand-in: it declines every charge unless a test approves.</summary>
+        public PaymentGateway Gateway { get; } = new();
+
         /// <summary>
         /// Reads the seed file, merging in the other .json files beside it: each holds
         /// "memberships" keyed by membership id with more fields for them, and may add "fund"

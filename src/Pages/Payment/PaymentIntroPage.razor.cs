@@ -1,7 +1,7 @@
 using MobileHealthFund.Web.Shared;
 using MobileHealthFund.Web.Components;
 using Fusion.MobileHealthFund.Core.Models;
-using Fusion.MobileHealthFund.Core.Resources;
+using Resources = Fusion.MobileHealthFund.Core.Resources;
 using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels;
 using Fusion.MobileHealthFund.Core.ViewModels.Payment;
