@@ -1,12 +1,14 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
+using MvvmCross.Commands;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationIncomeViewModel : BaseViewModel
+    public class RebateDeclarationIncomeViewModel : RebateIncomeBaseViewModel
     {
         public RebateDeclarationIncomeViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
         }
+
+        public IMvxAsyncCommand<int> NextWithTierCommand => WithTier(NextTo<RebateDeclarationOtherPeopleViewModel>());
     }
 }

@@ -1,12 +1,14 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
+using MvvmCross.Commands;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationMedicareViewModel : BaseViewModel
+    public class RebateDeclarationMedicareViewModel : RebateMedicareBaseViewModel
     {
         public RebateDeclarationMedicareViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
         }
+
+        public IMvxAsyncCommand NextCommand => NextTo<RebateDeclarationIncomeViewModel>();
     }
 }

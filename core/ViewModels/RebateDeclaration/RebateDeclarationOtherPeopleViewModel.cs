@@ -1,12 +1,14 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
+using MvvmCross.Commands;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationOtherPeopleViewModel : BaseViewModel
+    public class RebateDeclarationOtherPeopleViewModel : RebateOtherPeopleBaseViewModel
     {
         public RebateDeclarationOtherPeopleViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
         }
+
+        public IMvxAsyncCommand NextCommand => NextTo<RebateDeclarationReviewViewModel>();
     }
 }

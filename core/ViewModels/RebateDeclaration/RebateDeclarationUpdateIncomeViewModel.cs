@@ -1,12 +1,14 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
+using MvvmCross.Commands;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationUpdateIncomeViewModel : BaseViewModel
+    public class RebateDeclarationUpdateIncomeViewModel : RebateIncomeBaseViewModel
     {
         public RebateDeclarationUpdateIncomeViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
         }
+
+        public IMvxAsyncCommand<int> UpdateWithTierCommand => WithTier(UpdateCommand);
     }
 }

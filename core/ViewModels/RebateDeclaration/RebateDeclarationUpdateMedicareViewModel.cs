@@ -1,9 +1,8 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationUpdateMedicareViewModel : BaseViewModel
+    public class RebateDeclarationUpdateMedicareViewModel : RebateMedicareBaseViewModel
     {
         public RebateDeclarationUpdateMedicareViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {

@@ -1,9 +1,8 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationUpdateOtherPeopleViewModel : BaseViewModel
+    public class RebateDeclarationUpdateOtherPeopleViewModel : RebateOtherPeopleBaseViewModel
     {
         public RebateDeclarationUpdateOtherPeopleViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {

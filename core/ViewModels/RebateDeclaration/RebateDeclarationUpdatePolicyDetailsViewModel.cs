@@ -1,9 +1,8 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationUpdatePolicyDetailsViewModel : BaseViewModel
+    public class RebateDeclarationUpdatePolicyDetailsViewModel : RebatePolicyDetailsBaseViewModel
     {
         public RebateDeclarationUpdatePolicyDetailsViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {

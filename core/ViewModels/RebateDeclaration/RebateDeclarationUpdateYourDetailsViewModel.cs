@@ -1,9 +1,8 @@
 using Fusion.MobileHealthFund.Core.Services;
-using Fusion.MobileHealthFund.Core.ViewModels;
 
 namespace Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration
 {
-    public class RebateDeclarationUpdateYourDetailsViewModel : BaseViewModel
+    public class RebateDeclarationUpdateYourDetailsViewModel : RebateYourDetailsBaseViewModel
     {
         public RebateDeclarationUpdateYourDetailsViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {

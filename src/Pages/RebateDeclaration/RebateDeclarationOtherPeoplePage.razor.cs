@@ -7,7 +7,6 @@ using Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
-using MobileHealthFund.Web.Pages.BaseFlowPages;
 
 namespace MobileHealthFund.Web.Pages.RebateDeclaration
 {

@@ -3,7 +3,6 @@ using Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration;
 using MobileHealthFund.Web.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using MvvmCross.IoC;
 
 namespace MobileHealthFund.Web.Pages.RebateDeclaration
 {

@@ -2,6 +2,7 @@ using System.Globalization;
 using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration;
 using Microsoft.AspNetCore.Components;
+using MobileHealthFund.Web.Components;
 using Microsoft.JSInterop;
 
 namespace MobileHealthFund.Web.Pages.RebateDeclaration

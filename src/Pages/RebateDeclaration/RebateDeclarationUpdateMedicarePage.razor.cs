@@ -2,6 +2,7 @@ using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration;
 using Microsoft.AspNetCore.Components;
+using MobileHealthFund.Web.Components;
 
 namespace MobileHealthFund.Web.Pages.RebateDeclaration
 {

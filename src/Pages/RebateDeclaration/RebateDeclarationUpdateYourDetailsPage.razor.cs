@@ -6,7 +6,6 @@ using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.ViewModels;
 using Fusion.MobileHealthFund.Core.ViewModels.RebateDeclaration;
-using Fusion.MobileHealthFund.Core.ViewModels.Validations;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MobileHealthFund.Web.Components;
