@@ -20,6 +20,13 @@ namespace MobileHealthFund.Tests
 
         private static string Day(DateTime date) => date.ToString("d MMMM yyyy", CultureInfo.InvariantCulture);
 
+        /// <summary>Submits the page's form and waits for the page it goes on to.</summary>
+        private static void Submit<T>(IRenderedComponent<T> page, NavigationManager navigation, string path) where T : IComponent
+        {
+            page.Find("form").Submit();
+            page.WaitForAssertion(() => Assert.EndsWith(path, navigation.Uri), Wait);
+        }
+
         private static async Task<TViewModel> Prepared<TViewModel>(TestApp app, PaymentModel model) where TViewModel : PaymentAmountBaseViewModel
         {
             var viewModel = app.Get<TViewModel>();
@@ -38,14 +45,12 @@ namespace MobileHealthFund.Tests
 
             var intro = app.Context.Render<PaymentIntroPage>();
             intro.WaitForAssertion(() => Assert.Contains(Day(PaidTo), intro.Markup), Wait);
-            intro.Find("form").Submit();
-            Assert.EndsWith("/payment/bydate", navigation.Uri);
+            Submit(intro, navigation, "/payment/bydate");
 
             var byDate = app.Context.Render<PaymentByDatePage>();
             byDate.Find("input").Input(PaidTo.AddDays(14).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
             byDate.WaitForAssertion(() => Assert.Contains(">$412.80<", byDate.Markup), Wait);
-            byDate.Find("form").Submit();
-            Assert.EndsWith("/payment/creditcard", navigation.Uri);
+            Submit(byDate, navigation, "/payment/creditcard");
 
             var card = app.Context.Render<PaymentCreditCardPage>();
             string[] details = { "Sam Nguyen", "4111 1111 1111 1111", "12/30", "123" };
@@ -53,14 +58,12 @@ namespace MobileHealthFund.Tests
             {
                 card.FindAll("input")[i].Input(details[i]);
             }
-            card.Find("form").Submit();
-            Assert.EndsWith("/payment/summary", navigation.Uri);
+            Submit(card, navigation, "/payment/summary");
 
             var summary = app.Context.Render<PaymentSummaryPage>();
             summary.WaitForAssertion(() => Assert.Contains("XXXX XXXX XXXX 1111", summary.Markup), Wait);
             summary.FindAll("input[type=checkbox]").Last().Change(true);
-            summary.Find("form").Submit();
-            summary.WaitForAssertion(() => Assert.EndsWith("/payment/unsuccessful", navigation.Uri), Wait);
+            Submit(summary, navigation, "/payment/unsuccessful");
 
             var unsuccessful = app.Context.Render<PaymentUnsuccessfulPage>();
             Assert.Contains("Your card issuer declined this payment.", unsuccessful.Markup);
