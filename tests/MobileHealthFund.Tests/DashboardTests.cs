@@ -41,10 +41,11 @@ namespace MobileHealthFund.Tests
             var menu = app.Context.Render<Menu>(parameters => parameters.Add(p => p.ViewModel, menuViewModel));
             menu.Find("#main-menu__sign-out-button").Click();
 
-            menu.WaitForAssertion(() => Assert.Empty(app.Store.Sessions), TimeSpan.FromSeconds(10));
+            // The session goes at the API before the app's own sign-out ends with the start page.
+            menu.WaitForAssertion(() => Assert.Equal(app.Get<NavigationManager>().BaseUri, app.Get<NavigationManager>().Uri), TimeSpan.FromSeconds(10));
+            Assert.Empty(app.Store.Sessions);
             Assert.False(app.Get<IAuthenticationHelper>().IsAuthenticated);
             Assert.Null(await app.Get<IUserSettings>().GetToken());
-            Assert.Equal(app.Get<NavigationManager>().BaseUri, app.Get<NavigationManager>().Uri);
         }
 
         [Fact]
