@@ -123,7 +123,7 @@ namespace FundApi
         }
 
         private static string MedicareProblem(JsonNode card) =>
-            Regex.IsMatch((string)card?["cardNumber"] ?? string.Empty, @"^[2-6]\d{9}$")
+            Regex.IsMatch((string)card?["cardNumber"] ?? string.Empty, @"^[2-6]\d{9}\d?$")
             && card["referenceNumber"]?.GetValue<int>() is >= 1 and <= 9
             && Regex.IsMatch((string)card["expiryDate"] ?? string.Empty, @"^(0[1-9]|1[0-2])/\d{4}$")
                 ? null
