@@ -42,10 +42,13 @@ namespace MobileHealthFund.Tests
             Assert.Equal(nextDue.ToString("yyyy-MM-dd"), (string)plan["dateNextContribution"]);
 
             var account = app.Context.Render<ContributionAccountPage>();
-            account.WaitForAssertion(() => Assert.Contains("Sam T Nguyen", account.Markup), Wait);
-            Assert.Contains("013-006", account.Markup);
-            Assert.Contains("$894.40 per month", account.Markup);
-            Assert.Contains(nextDue.ToString("d MMMM yyyy"), account.Markup);
+            account.WaitForAssertion(() =>
+            {
+                Assert.Contains("Sam T Nguyen", account.Markup);
+                Assert.Contains("013-006", account.Markup);
+                Assert.Contains("$894.40 per month", account.Markup);
+                Assert.Contains(nextDue.ToString("d MMMM yyyy"), account.Markup);
+            }, Wait);
 
             var benefit = app.Context.Render<UpdateBenefitAccountPage>();
             benefit.WaitForAssertion(() => Assert.Contains("NAB, Parramatta", benefit.Markup), Wait);
