@@ -188,10 +188,10 @@ namespace MobileHealthFund.Web.Helpers
         }
 
         /// <summary>
-        /// On a Stack, LastOrDefault yields the oldest pushed item, not the most recent one that
-        /// Peek would give.
+        /// On a Stack, FirstOrDefault yields the most recently pushed item, as Peek would, or null
+        /// when no dialog has been opened.
         /// </summary>
-        public BaseViewModel CurrentModalViewModel => ModalNavigationStack.LastOrDefault();
+        public BaseViewModel CurrentModalViewModel => ModalNavigationStack.FirstOrDefault();
 
         public ComponentBase? CurrentModalComponent { get; set; }
         public IModalReference? CurrentModalReference { get; set; }

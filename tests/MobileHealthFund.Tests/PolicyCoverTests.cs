@@ -85,6 +85,8 @@ namespace MobileHealthFund.Tests
             using var app = new TestApp();
             await app.SignIn("10000001", "Sunshine#2026", 101);
             UserDialogs.ModalService = app.Get<IModalService>();
+            // The terms dialog was opened earlier, on the Start page: the cover dialog must still show its own text.
+            NavigationHelper.SetCurrentModalViewModel(app.Get<Fusion.MobileHealthFund.Core.ViewModels.TermsAndConditionsViewModel>());
             var host = app.Context.Render<CascadingBlazoredModal>(parameters => parameters.AddChildContent<CoverPage>());
             // Clicked once the page and its search have loaded, so nothing re-renders under the click.
             host.WaitForAssertion(() =>
