@@ -12,6 +12,9 @@ namespace Fusion.MobileHealthFund.Core.Models
 
         public Person PolicyHolder => People.FirstOrDefault(person => person.IsPolicyHolder);
 
+        /// <summary>The person of this id, else the policy holder: who the member chose to act as.</summary>
+        public Person ChosenPerson(int personId) => People.FirstOrDefault(person => person.PersonId == personId) ?? PolicyHolder;
+
         /// <summary>The people the signed-in member may see the details of.</summary>
         public List<Person> CoveredPeople => People.Where(person => !person.IsPrivate).ToList();
     }

@@ -32,6 +32,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
         private int _currentStep;
         private bool _isMembershipSuspended;
         private bool _isInitialised;
+        private bool _hasDisappeared;
 
         protected BaseViewModel(IBvmConstructor bvmConstructor)
         {
@@ -102,6 +103,25 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
         {
             base.ViewAppearing();
             AnalyticsService.SetCurrentScreen(GetType().Name.Replace("ViewModel", string.Empty), GetType().Name);
+            if (_hasDisappeared)
+            {
+                _hasDisappeared = false;
+                OnReappearing();
+            }
+        }
+
+        public override void ViewDisappearing()
+        {
+            base.ViewDisappearing();
+            _hasDisappeared = true;
+        }
+
+        /// <summary>
+        /// The page appears again with this view model after it went away, e.g. back from an update
+        /// page; a page that shows stored details reads them again here.
+        /// </summary>
+        protected virtual void OnReappearing()
+        {
         }
 
         /// <summary>

@@ -48,8 +48,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
-                SelectedPerson ??= Membership.People.FirstOrDefault(person => person.PersonId == personId)
-                    ?? Membership.PolicyHolder
+                SelectedPerson ??= Membership.ChosenPerson(personId)
                     ?? Membership.People.FirstOrDefault();
                 var claimTypes = await DataService.GetClaimTypes(default);
                 ClaimTypes = claimTypes.Prepend(new ClaimType { Name = Resources.AllClaimTypes }).ToList();

@@ -76,8 +76,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
                 Membership = await DataService.GetMembership(default);
                 IsMembershipSuspended = Membership.IsSuspended;
                 var personId = await UserSettings.GetPersonId();
-                SelectedPerson = Membership.People.FirstOrDefault(person => person.PersonId == personId)
-                    ?? Membership.PolicyHolder
+                SelectedPerson = Membership.ChosenPerson(personId)
                     ?? Membership.People.FirstOrDefault();
                 Alert = await DataService.GetCurrentAlert(default);
                 RaisePropertyChanged(nameof(ShowAlert));

@@ -57,7 +57,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
             {
                 var membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
-                var person = membership.People.FirstOrDefault(p => p.PersonId == personId) ?? membership.PolicyHolder;
+                var person = membership.ChosenPerson(personId);
                 IsMembershipSuspended = membership.IsSuspended;
                 ApplyRules(MenuItems, membership.IsSuspended, person?.IsPolicyHolder ?? false);
                 RaisePropertyChanged(nameof(MenuItems));

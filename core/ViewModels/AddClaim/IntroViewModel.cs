@@ -45,7 +45,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.AddClaim
                 var membership = await DataService.GetMembership(default);
                 IsMembershipSuspended = membership.IsSuspended;
                 var personId = await UserSettings.GetPersonId();
-                var person = membership.People.FirstOrDefault(p => p.PersonId == personId) ?? membership.PolicyHolder;
+                var person = membership.ChosenPerson(personId);
                 Model.MembershipIdString = membership.MembershipId;
                 Model.PersonId = person?.PersonId ?? 0;
                 Model.EmailAddress = person?.EmailAddress;

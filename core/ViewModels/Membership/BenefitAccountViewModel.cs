@@ -10,7 +10,6 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
     {
         private BenefitAccount _benefitAccount;
         private bool _canEdit;
-        private int _appearances;
 
         public BenefitAccountViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
@@ -32,13 +31,9 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         }
 
         /// <summary>Back from the update page, the page shows what was saved.</summary>
-        public override void ViewAppearing()
+        protected override void OnReappearing()
         {
-            base.ViewAppearing();
-            if (_appearances++ > 0)
-            {
-                _ = RunBusy(Load);
-            }
+            _ = RunBusy(Load);
         }
 
         private async Task Load()

@@ -15,7 +15,6 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         private Person _selectedPerson;
         private CommsPrefs _commsPrefs = new CommsPrefs();
         private UpdateCommsPrefsParameter _contactMethods;
-        private bool _hasDisappeared;
 
         public CommsPrefsViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
@@ -54,19 +53,11 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             });
         }
 
-        public override void ViewDisappearing()
-        {
-            base.ViewDisappearing();
-            _hasDisappeared = true;
-        }
-
         /// <summary>Back from an update page: reads the preferences again, so the change shows.</summary>
-        public override void ViewAppearing()
+        protected override void OnReappearing()
         {
-            base.ViewAppearing();
-            if (_hasDisappeared && SelectedPerson != null)
+            if (SelectedPerson != null)
             {
-                _hasDisappeared = false;
                 _ = RunBusy(LoadPrefs);
             }
         }

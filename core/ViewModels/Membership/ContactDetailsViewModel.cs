@@ -19,7 +19,6 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         private Address _homeAddress;
         private Address _postalAddress;
         private Person _person;
-        private bool _hasDisappeared;
 
         public ContactDetailsViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
@@ -59,21 +58,10 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             await Load();
         }
 
-        public override void ViewDisappearing()
-        {
-            base.ViewDisappearing();
-            _hasDisappeared = true;
-        }
-
         /// <summary>Back from an update page: reads the details again, so the change shows.</summary>
-        public override void ViewAppearing()
+        protected override void OnReappearing()
         {
-            base.ViewAppearing();
-            if (_hasDisappeared)
-            {
-                _hasDisappeared = false;
-                _ = Load();
-            }
+            _ = Load();
         }
 
         private Task Load() => RunBusy(async () =>
@@ -81,7 +69,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             var membership = await DataService.GetMembership(default);
             IsMembershipSuspended = membership.IsSuspended;
             var personId = await UserSettings.GetPersonId();
-            _person = membership.People.FirstOrDefault(p => p.PersonId == personId) ?? membership.PolicyHolder;
+            _person = membership.ChosenPerson(personId);
             var details = await DataService.GetMemberContactDetails(_person.PersonId, default);
             HomeAddress = details.HomeAddress;
             PostalAddress = details.PostalAddress;

@@ -12,7 +12,6 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         private ContributionAccount _contributionAccount;
         private Plan _plan;
         private bool _isPolicyHolder;
-        private int _appearances;
 
         public ContributionAccountViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
@@ -45,13 +44,9 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         }
 
         /// <summary>Back from the update pages, the page shows what was saved.</summary>
-        public override void ViewAppearing()
+        protected override void OnReappearing()
         {
-            base.ViewAppearing();
-            if (_appearances++ > 0)
-            {
-                _ = RunBusy(Load);
-            }
+            _ = RunBusy(Load);
         }
 
         private async Task Load()

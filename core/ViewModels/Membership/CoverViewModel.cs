@@ -157,7 +157,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
-                SelectedPerson = Membership.People.FirstOrDefault(person => person.PersonId == personId) ?? Membership.PolicyHolder ?? Membership.People.FirstOrDefault();
+                SelectedPerson = Membership.ChosenPerson(personId) ?? Membership.People.FirstOrDefault();
                 IsMembershipSuspended = Membership.IsSuspended;
                 Plan = await DataService.GetPlan(default);
                 var cover = await DataService.GetCover(default);

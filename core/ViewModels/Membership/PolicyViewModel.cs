@@ -85,7 +85,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
-                _person = Membership.People.FirstOrDefault(person => person.PersonId == personId) ?? Membership.PolicyHolder;
+                _person = Membership.ChosenPerson(personId);
                 IsMembershipSuspended = Membership.IsSuspended;
                 Plan = await DataService.GetPlan(default);
                 Cover = await DataService.GetCover(default);

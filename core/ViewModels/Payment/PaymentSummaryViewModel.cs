@@ -70,7 +70,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Payment
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
-                var person = Membership.People.FirstOrDefault(p => p.PersonId == personId) ?? Membership.PolicyHolder;
+                var person = Membership.ChosenPerson(personId);
                 EmailAddress = person?.EmailAddress;
                 MobileNumber = person?.MobileNumber;
             });

@@ -58,8 +58,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.TaxStatements
                 Membership = await DataService.GetMembership(default);
                 IsMembershipSuspended = Membership.IsSuspended;
                 var personId = await UserSettings.GetPersonId();
-                SelectedPerson = Membership.People.FirstOrDefault(person => person.PersonId == personId)
-                    ?? Membership.PolicyHolder
+                SelectedPerson = Membership.ChosenPerson(personId)
                     ?? Membership.People.FirstOrDefault();
                 await LoadStatements();
             });

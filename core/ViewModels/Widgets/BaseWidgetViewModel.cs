@@ -38,8 +38,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Widgets
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
-                SelectedPerson = Membership.People.FirstOrDefault(person => person.PersonId == personId)
-                    ?? Membership.PolicyHolder
+                SelectedPerson = Membership.ChosenPerson(personId)
                     ?? Membership.People.FirstOrDefault();
                 IsMembershipSuspended = Membership.IsSuspended;
                 await Load();
