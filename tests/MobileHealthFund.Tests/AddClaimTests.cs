@@ -92,9 +92,12 @@ namespace MobileHealthFund.Tests
             account.WaitForAssertion(() => Assert.Contains(Resources.MakeTheSameAsMyContributionAccount, account.Markup), Wait);
             account.Find("form").Submit();
 
-            Assert.Contains(Resources.DDAccountNameInvalid, account.Markup);
-            Assert.Contains(Resources.DDAccountBsbInvalid, account.Markup);
-            Assert.Contains(Resources.DDAccountNumberInvalid, account.Markup);
+            account.WaitForAssertion(() =>
+            {
+                Assert.Contains(Resources.DDAccountNameInvalid, account.Markup);
+                Assert.Contains(Resources.DDAccountBsbInvalid, account.Markup);
+                Assert.Contains(Resources.DDAccountNumberInvalid, account.Markup);
+            }, Wait);
             Assert.IsType<ClaimUpdateBenefitAccountViewModel>(NavigationHelper.MainNavigationStack.Last());
             Assert.Null(app.Store.Memberships["10000001"]["benefitAccount"]);
 

@@ -140,8 +140,12 @@ namespace MobileHealthFund.Tests
             var prefs = app.Context.Render<CommsPrefsPage>();
             prefs.WaitForAssertion(() => Assert.Contains("No, thanks", prefs.Markup), Timeout);
 
-            prefs.FindAll("button[title='Edit ']")[2].Click();
-            Assert.EndsWith("/membership/updateresearchsurveycommsprefs", app.Get<NavigationManager>().Uri);
+            // The edit buttons act once the preferences have loaded.
+            prefs.WaitForAssertion(() =>
+            {
+                prefs.FindAll("button[title='Edit ']")[2].Click();
+                Assert.EndsWith("/membership/updateresearchsurveycommsprefs", app.Get<NavigationManager>().Uri);
+            }, Timeout);
             var research = app.Context.Render<UpdateCommsPrefsResearchSurveysPage>();
             research.FindAll(".radiobutton__field-group")[0].Click();
             research.Find("form").Submit();

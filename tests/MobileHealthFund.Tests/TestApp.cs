@@ -1,4 +1,6 @@
 using System.Reflection;
+using AngleSharp.Dom;
+using Microsoft.AspNetCore.Components.Web;
 using System.Text.Json;
 using Blazored.LocalStorage;
 using Bunit;
@@ -25,8 +27,12 @@ namespace MobileHealthFund.Tests
     {
         private readonly WebApplicationFactory<Program> _fundApi = new();
 
+        /// <summary>The app of the running test; tests run one at a time.</summary>
+        public static TestApp Current { get; private set; }
+
         public TestApp()
         {
+            Current = this;
             Context.JSInterop.Mode = JSRuntimeMode.Loose;
             AddProgramServices(Context.Services);
             Context.Services.AddSingleton<InMemoryLocalStorage>();
@@ -120,5 +126,24 @@ namespace MobileHealthFund.Tests
         public void RemoveItems(IEnumerable<string> keys) { foreach (var key in keys) _items.Remove(key); }
         public void SetItem<T>(string key, T data) => _items[key] = JsonSerializer.Serialize(data);
         public void SetItemAsString(string key, string data) => _items[key] = data;
+    }
+
+    /// <summary>
+    /// A test's clicks and typing, run on the renderer's dispatcher as a browser runs them on its one
+    /// thread: otherwise a render that a view model's finished call starts can come between reading an
+    /// element's event handler and dispatching to it, and the event is lost. Being in this namespace,
+    /// these are found before bUnit's own.
+    /// </summary>
+    public static class UserActions
+    {
+        public static void Click(this IElement element) => OnDispatcher(() => EventHandlerDispatchExtensions.Click(element, new MouseEventArgs()));
+
+        public static void Change<T>(this IElement element, T value) => OnDispatcher(() => EventHandlerDispatchExtensions.Change(element, value));
+
+        public static void Input<T>(this IElement element, T value) => OnDispatcher(() => EventHandlerDispatchExtensions.Input(element, value));
+
+        public static void Submit(this IElement element) => OnDispatcher(() => EventHandlerDispatchExtensions.Submit(element, EventArgs.Empty));
+
+        private static void OnDispatcher(Action action) => TestApp.Current.Context.Renderer.Dispatcher.InvokeAsync(action).GetAwaiter().GetResult();
     }
 }
