@@ -59,24 +59,5 @@ namespace Fusion.MobileHealthFund.Core.Helpers
         /// <summary>At least 8 characters, with an uppercase letter, a lowercase letter and a number (Resources.PasswordRequirements).</summary>
         public static bool IsValidPassword(string password) =>
             password != null && password.Length >= 8 && password.Any(char.IsUpper) && password.Any(char.IsLower) && password.Any(char.IsDigit);
-
-        /// <summary>A card number of 13 to 19 digits (spaces allowed) that passes the Luhn check.</summary>
-        public static bool IsValidCardNumber(string number)
-        {
-            var digits = Digits(number);
-            if (!Regex.IsMatch(digits, @"^\d{13,19}$"))
-            {
-                return false;
-            }
-            var sum = digits.Reverse().Select((c, i) => (c - '0') * (i % 2 == 1 ? 2 : 1)).Sum(d => d > 9 ? d - 9 : d);
-            return sum % 10 == 0;
-        }
-
-        /// <summary>A card expiry written "MM/YY", this month or later.</summary>
-        public static bool IsValidCardExpiry(string expiry, DateTime today)
-        {
-            var match = Regex.Match(expiry?.Trim() ?? string.Empty, @"^(0[1-9]|1[0-2])/(\d{2})$");
-            return match.Success && new DateTime(2000 + int.Parse(match.Groups[2].Value), int.Parse(match.Groups[1].Value), 1) >= new DateTime(today.Year, today.Month, 1);
-        }
     }
 }

@@ -125,12 +125,12 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
         }
 
         /// <summary>
-        /// Runs an action with the page busy, clearing the error first. A failure shows as ErrorText
-        /// and gives false.
+        /// Runs an action with the page busy, clearing the error first. A failure shows as ErrorText,
+        /// or as AlertText for pages that show it as an alert, and gives false.
         /// </summary>
-        protected async Task<bool> RunBusy(Func<Task> action)
+        protected async Task<bool> RunBusy(Func<Task> action, bool asAlert = false)
         {
-            ErrorText = null;
+            ShowError(null, asAlert);
             IsBusy = true;
             try
             {
@@ -139,12 +139,24 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
             }
             catch (Exception exception)
             {
-                ErrorText = GetErrorText(exception);
+                ShowError(GetErrorText(exception), asAlert);
                 return false;
             }
             finally
             {
                 IsBusy = false;
+            }
+        }
+
+        private void ShowError(string text, bool asAlert)
+        {
+            if (asAlert)
+            {
+                AlertText = text;
+            }
+            else
+            {
+                ErrorText = text;
             }
         }
 

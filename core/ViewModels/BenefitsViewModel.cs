@@ -41,20 +41,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
         private async Task UpdateMember(int personId)
         {
             SelectedPerson = Membership.People.First(person => person.PersonId == personId);
-            AlertText = null;
-            IsBusy = true;
-            try
-            {
-                await Load();
-            }
-            catch (Exception exception)
-            {
-                AlertText = GetErrorText(exception);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
+            await RunBusy(Load, asAlert: true);
         }
     }
 }

@@ -60,9 +60,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Inbox
         /// <summary>Loads the message, marks it read if it was not, and loads its letter.</summary>
         private async Task Load()
         {
-            AlertText = null;
-            IsBusy = true;
-            try
+            await RunBusy(async () =>
             {
                 Message ??= _loadMessage == null ? null : await _loadMessage(default);
                 if (Message == null)
@@ -82,15 +80,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Inbox
                     pdfContentWeb = await DataService.GetInboxMessageAttachment(Message.MessageId, PrimaryAttachement.AttachmentId, default);
                     DownloadSuccessCallBack?.Invoke();
                 }
-            }
-            catch (Exception exception)
-            {
-                AlertText = GetErrorText(exception);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
+            }, asAlert: true);
         }
 
         private async Task DownloadAttachment(InboxMessageAttachment attachment)
@@ -100,20 +90,10 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Inbox
             {
                 return;
             }
-            AlertText = null;
-            IsBusy = true;
-            try
+            await RunBusy(async () =>
             {
                 pdfContentWebDownloaded = Convert.ToBase64String(await DataService.GetInboxMessageAttachment(Message.MessageId, attachment.AttachmentId, default));
-            }
-            catch (Exception exception)
-            {
-                AlertText = GetErrorText(exception);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
+            }, asAlert: true);
         }
     }
 }

@@ -79,9 +79,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
 
         private async Task Load()
         {
-            AlertText = null;
-            IsBusy = true;
-            try
+            await RunBusy(async () =>
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
@@ -94,15 +92,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
                     _openProductDescription = false;
                     await _browser.OpenAsync(ProductDescriptionUri, BrowserLaunchMode.SystemPreferred);
                 }
-            }
-            catch (Exception exception)
-            {
-                AlertText = GetErrorText(exception);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
+            }, asAlert: true);
         }
     }
 }

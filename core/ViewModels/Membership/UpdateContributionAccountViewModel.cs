@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Fusion.MobileHealthFund.Core.Helpers;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.Models.PaymentDetail;
@@ -14,6 +13,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
     /// </summary>
     public class UpdateContributionAccountViewModel : BankAccountViewModel
     {
+        private readonly ICreditCardHelper _creditCardHelper;
         private AccountType _currentAccountType = AccountType.DebitAccount;
         private bool _hasAcceptedUpdateBenefitAccount;
         private string _creditCardHolderName;
@@ -27,8 +27,9 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         private bool _showYouMustAgreeTermConditionErrror;
         private bool _showPleaseReadTermConditionErrror;
 
-        public UpdateContributionAccountViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
+        public UpdateContributionAccountViewModel(IBvmConstructor bvmConstructor, ICreditCardHelper creditCardHelper) : base(bvmConstructor)
         {
+            _creditCardHelper = creditCardHelper;
             Title = Resources.ContributionAccount;
             Subtitle = Resources.UpdateContributionAccount;
             UpdateCommand = new MvxAsyncCommand(Update);
@@ -77,10 +78,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         public string CreditCardNumberErrorMessage { get => _creditCardNumberErrorMessage; set => SetProperty(ref _creditCardNumberErrorMessage, value); }
 
         /// <summary>The card's scheme, from the number's first digits, shown as the field's icon.</summary>
-        public EntryIconType CreditCardType =>
-            CreditCardNumber?.StartsWith("4") == true ? EntryIconType.CardTypeVisa
-            : Regex.IsMatch(CreditCardNumber ?? string.Empty, @"^(5[1-5]|2[2-7])") ? EntryIconType.CardTypeMasterCard
-            : EntryIconType.None;
+        public EntryIconType CreditCardType => _creditCardHelper.CardType(CreditCardNumber);
 
         /// <summary>"MM/YY".</summary>
         public string CreditCardExpiryDate { get => _creditCardExpiryDate; set => SetProperty(ref _creditCardExpiryDate, value); }
@@ -120,8 +118,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
         private bool ValidateCreditCard()
         {
             CreditCardHolderNameErrorMessage = string.IsNullOrWhiteSpace(CreditCardHolderName) ? Resources.CreditCardHolderNameRequired : null;
-            CreditCardNumberErrorMessage = Validation.IsValidCardNumber(CreditCardNumber) ? null : Resources.CreditCardNumberInvalid;
-            CreditCardExpiryDateErrorMessage = Validation.IsValidCardExpiry(CreditCardExpiryDate, DateTime.Today) ? null : Resources.CreditCardExpiryDateInvalid;
+            CreditCardNumberErrorMessage = _creditCardHelper.CardNumberError(CreditCardNumber);
+            CreditCardExpiryDateErrorMessage = _creditCardHelper.ExpiryDateError(CreditCardExpiryDate, DateTime.Today);
             return CreditCardHolderNameErrorMessage == null && CreditCardNumberErrorMessage == null && CreditCardExpiryDateErrorMessage == null;
         }
 
@@ -139,7 +137,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
                 ? new ContributionAccount
                 {
                     AccountType = AccountType.CreditCard,
-                    CreditCard = new CreditCard { CardHolderName = CreditCardHolderName.Trim(), CardNumber = Regex.Replace(CreditCardNumber, @"\s", string.Empty), ExpiryDate = CreditCardExpiryDate.Trim() },
+                    CreditCard = new CreditCard { CardHolderName = CreditCardHolderName.Trim(), CardNumber = CreditCardHelper.Digits(CreditCardNumber), ExpiryDate = CreditCardExpiryDate.Trim() },
                 }
                 : new ContributionAccount { AccountType = AccountType.DirectDebit, BankAccount = EnteredBankAccount };
             var saved = await RunBusy(async () =>

@@ -32,9 +32,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Widgets
         /// <summary>Loads the widget's data again, for the person chosen now.</summary>
         public async Task Refresh()
         {
-            AlertText = null;
-            IsBusy = true;
-            try
+            await RunBusy(async () =>
             {
                 Membership = await DataService.GetMembership(default);
                 var personId = await UserSettings.GetPersonId();
@@ -42,15 +40,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Widgets
                     ?? Membership.People.FirstOrDefault();
                 IsMembershipSuspended = Membership.IsSuspended;
                 await Load();
-            }
-            catch (Exception exception)
-            {
-                AlertText = GetErrorText(exception);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
+            }, asAlert: true);
         }
 
         /// <summary>Loads what the widget shows, once Membership and SelectedPerson are set.</summary>
