@@ -5,6 +5,7 @@ using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using Microsoft.AspNetCore.Components;
 using MobileHealthFund.Web.Pages.Membership;
+using MvvmCross.Navigation;
 using Xunit;
 
 namespace MobileHealthFund.Tests
@@ -32,6 +33,11 @@ namespace MobileHealthFund.Tests
             contribution.Find("form").Submit();
             contribution.WaitForAssertion(() => Assert.Equal("013-006", (string)app.Store.Memberships["20000002"]["contributionAccount"]["bankAccount"]["bsb"]), Wait);
 
+            await app.Get<IMvxNavigationService>().Navigate<PolicyViewModel>();
+            var policy = app.Context.Render<PolicyPage>();
+            policy.WaitForAssertion(() => Assert.Contains("$412.80 per fortnight", policy.Markup), Wait);
+            policy.Find("button[aria-label='Edit Premium']").Click();
+            await app.Context.DisposeComponentsAsync();
             var frequency = app.Context.Render<UpdateContributionFrequencyPage>();
             frequency.WaitForAssertion(() => Assert.Contains("Your payments will be $412.80", frequency.Markup), Wait);
             frequency.Find("select").Change(Resources.FrequencyMonthly);
@@ -40,6 +46,10 @@ namespace MobileHealthFund.Tests
             frequency.WaitForAssertion(() => Assert.Equal("M", (string)plan["contributionFrequency"]), Wait);
             var nextDue = DateTime.Today.AddDays(-7).AddMonths(1);
             Assert.Equal(nextDue.ToString("yyyy-MM-dd"), (string)plan["dateNextContribution"]);
+            // Saved, the app goes back to Policy details, which shows the new premium.
+            await app.Context.DisposeComponentsAsync();
+            policy = app.Context.Render<PolicyPage>();
+            policy.WaitForAssertion(() => Assert.Contains("$894.40 per month", policy.Markup), Wait);
 
             var account = app.Context.Render<ContributionAccountPage>();
             account.WaitForAssertion(() =>

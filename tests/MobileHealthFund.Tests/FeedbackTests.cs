@@ -1,7 +1,10 @@
 using System.Text.Json.Nodes;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Fusion.MobileHealthFund.Core.ViewModels.Feedback;
 using MobileHealthFund.Web.Pages.Feedback;
+using MobileHealthFund.Web.Shared;
+using MvvmCross.Navigation;
 using Xunit;
 
 namespace MobileHealthFund.Tests
@@ -16,6 +19,7 @@ namespace MobileHealthFund.Tests
             var navigation = app.Get<NavigationManager>();
             app.Context.JSInterop.Setup<string>("getRadioValue", "radioFeedbackType").SetResult("BugReport");
 
+            await app.Get<IMvxNavigationService>().Navigate<FeedbackSelectionViewModel>();
             app.Context.Render<FeedbackSelectionPage>().Find("form").Submit();
             Assert.Equal(navigation.BaseUri + "feedback/message", navigation.Uri);
 
@@ -35,6 +39,12 @@ namespace MobileHealthFund.Tests
             Assert.Equal("The claims page takes a long time to load.", (string)sent["message"]);
             Assert.Equal("Alex Citizen", (string)sent["name"]);
             Assert.Contains("Your feedback has been submitted", app.Context.Render<FeedbackSuccessPage>().Markup);
+
+            // The header's App feedback opens a new form, not the one just sent.
+            app.Context.Render<MenuLayout>().Find("#feedback-div button").Click();
+            Assert.Equal(navigation.BaseUri + "feedback/selection", navigation.Uri);
+            app.Context.Render<FeedbackSelectionPage>().Find("form").Submit();
+            Assert.Equal("", app.Context.Render<FeedbackMessagePage>().Find("textarea").GetAttribute("value") ?? "");
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using Fusion.MobileHealthFund.Core.Helpers;
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels;
@@ -62,6 +63,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Feedback
         {
             if (await RunBusy(() => DataService.SendFeedback(Model, default)))
             {
+                // The sent feedback's pages close, so the next feedback starts on a new form.
+                await NavigationService.ChangePresentation(new CloseViewModelsPresentationHint(typeof(FeedbackSelectionViewModel), typeof(FeedbackMessageViewModel), typeof(FeedbackSummaryViewModel)));
                 await NavigationService.Navigate<FeedbackSuccessViewModel>();
             }
         }

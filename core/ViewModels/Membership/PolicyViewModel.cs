@@ -77,6 +77,12 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership
             await Load();
         }
 
+        /// <summary>Back from the update frequency page, the page shows the new premium.</summary>
+        protected override void OnReappearing()
+        {
+            _ = Load();
+        }
+
         private async Task Load()
         {
             await RunBusy(async () =>
