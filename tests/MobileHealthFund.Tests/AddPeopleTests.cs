@@ -1,5 +1,6 @@
 using AngleSharp.Dom;
 using Bunit;
+using Fusion.MobileHealthFund.Core;
 using Fusion.MobileHealthFund.Core.Models.AddPeople;
 using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels.Membership.AddPeople;
@@ -83,6 +84,13 @@ namespace MobileHealthFund.Tests
 
             var review = app.Context.Render<AddPeopleReviewPage>();
             Assert.Contains("Family", review.Markup);
+            review.Find("form").Submit();
+            review.WaitForAssertion(() =>
+            {
+                Assert.Contains(Resources.AddPeoplePleaseConfirmEligibility, review.Markup);
+                Assert.Contains(Resources.YouMustConfirmTheDeclaration, review.Markup);
+            }, Wait);
+            Assert.Single(app.Store.Memberships["10000001"]["people"].AsArray());
             review.Find("input[id='1']").Change("Yes");
             review.FindAll("input[type=checkbox]").Last().Change(true);
             review.Find("form").Submit();

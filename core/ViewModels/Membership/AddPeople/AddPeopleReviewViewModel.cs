@@ -16,6 +16,8 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership.AddPeople
         private bool _successUpdated;
         private string _nextPaymentAmountText;
         private string _arrearText;
+        private string _pleaseConfirmEligibility;
+        private string _youMustConfirmDeclarationBeforeProceeding;
 
         public AddPeopleReviewViewModel(IBvmConstructor bvmConstructor) : base(bvmConstructor)
         {
@@ -33,11 +35,11 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership.AddPeople
 
         public bool ShowRebateMessage => AllMembersEligibleForMedicare == false;
 
-        public string PleaseConfirmEligibility { get; set; }
+        public string PleaseConfirmEligibility { get => _pleaseConfirmEligibility; set => SetProperty(ref _pleaseConfirmEligibility, value); }
 
         public bool HasAcceptedTerm { get; set; }
 
-        public string YouMustConfirmDeclarationBeforeProceeding { get; set; }
+        public string YouMustConfirmDeclarationBeforeProceeding { get => _youMustConfirmDeclarationBeforeProceeding; set => SetProperty(ref _youMustConfirmDeclarationBeforeProceeding, value); }
 
         /// <summary>The people already covered who may ask for a new card: id and name.</summary>
         public List<(int, string)> MembersRequestingCards { get => _membersRequestingCards; set => SetProperty(ref _membersRequestingCards, value); }
