@@ -83,7 +83,10 @@ namespace MobileHealthFund.Tests
             medicare.Find("input[type=checkbox]").Change(true);
             Submit(medicare, navigation, "/rebatedeclaration/income");
             Submit(app.Context.Render<RebateDeclarationIncomePage>(), navigation, "/rebatedeclaration/otherpeople");
-            Submit(app.Context.Render<RebateDeclarationOtherPeoplePage>(), navigation, "/rebatedeclaration/review");
+            var otherPeople = app.Context.Render<RebateDeclarationOtherPeoplePage>();
+            // Ella, at 26, is no longer a dependant child.
+            otherPeople.FindAll("input[type=checkbox]")[3].Change(false);
+            Submit(otherPeople, navigation, "/rebatedeclaration/review");
 
             var review = app.Context.Render<RebateDeclarationReviewPage>();
             Assert.Contains("Tier 2", review.Markup);
@@ -100,7 +103,7 @@ namespace MobileHealthFund.Tests
 
             await app.Get<IMvxNavigationService>().Navigate<RebateDeclarationDetailsViewModel>();
             var after = app.Context.Render<RebateDeclarationDetailsPage>();
-            after.WaitForAssertion(() => Assert.Contains("Tier 1 ($203,501 to $237,500: 16.192% rebate)", after.Markup), Wait);
+            after.WaitForAssertion(() => Assert.Contains("Tier 1 ($205,001 to $239,000: 16.192% rebate)", after.Markup), Wait);
             Assert.Contains("3123456711", after.Markup);
         }
 
@@ -112,7 +115,7 @@ namespace MobileHealthFund.Tests
             await app.SignIn("20000002", "Harbour#2026", 201);
             var family = await Prepared<RebateDeclarationIncomeViewModel>(app);
             Assert.Equal(R.RebateFamilyIncomeDisclaimer, family.Disclaimer);
-            Assert.Equal(new[] { "$203,500 or less: 24.288% rebate", "$203,501 to $237,500: 16.192% rebate", "$237,501 to $317,500: 8.095% rebate", "$317,501 or more: 0% rebate" },
+            Assert.Equal(new[] { "$205,000 or less: 24.288% rebate", "$205,001 to $239,000: 16.192% rebate", "$239,001 to $319,000: 8.095% rebate", "$319,001 or more: 0% rebate" },
                 family.Tiers.Select(tier => tier.Description));
             await family.NextWithTierCommand.ExecuteAsync(7);
             Assert.Equal(R.PleaseSelectAnOption, family.ErrorText);
@@ -164,21 +167,21 @@ namespace MobileHealthFund.Tests
             using var app = new TestApp();
             await app.SignIn("20000002", "Harbour#2026", 201);
             var others = await Prepared<RebateDeclarationOtherPeopleViewModel>(app);
-            Assert.Equal(new[] { "Chris Nguyen", "Mia Nguyen", "Leo Nguyen" }, others.RebatePeople.Select(person => person.Name));
-            var (chris, mia, leo) = (others.RebatePeople[0], others.RebatePeople[1], others.RebatePeople[2]);
-            (chris.GivenName, chris.Gender, mia.DateOfBirth, leo.DateOfBirth) = ("", null, DateTime.Today.AddDays(1), DateTime.Today.AddYears(-25));
+            Assert.Equal(new[] { "Chris Nguyen", "Mia Nguyen", "Leo Nguyen", "Ella Nguyen" }, others.RebatePeople.Select(person => person.Name));
+            var (chris, mia, ella) = (others.RebatePeople[0], others.RebatePeople[1], others.RebatePeople[3]);
+            (chris.GivenName, chris.Gender, mia.DateOfBirth) = ("", null, DateTime.Today.AddDays(1));
 
             await others.NextCommand.ExecuteAsync();
             Assert.Equal(R.RebateGivenNameRequired, chris.GivenNameErrorText);
             Assert.Equal(R.RebateGenderRequired, chris.GenderErrorText);
             Assert.Equal(R.RebateDateOfBirthRequired, mia.DateOfBirthErrorText);
-            Assert.Equal(string.Format(R.RebateDependantChildTooOld, 25), leo.DateOfBirthErrorText);
+            Assert.Equal(string.Format(R.RebateDependantChildTooOld, 25), ella.DateOfBirthErrorText);
             Assert.Null(others.Declaration.OtherPeople);
 
-            (chris.GivenName, chris.Gender, mia.DateOfBirth, leo.IsDependant) = ("Chris", "Male", new DateTime(2004, 8, 9), false);
+            (chris.GivenName, chris.Gender, mia.DateOfBirth, ella.IsDependant) = ("Chris", "Male", new DateTime(2004, 8, 9), false);
             await others.NextCommand.ExecuteAsync();
-            Assert.Null(leo.DateOfBirthErrorText);
-            Assert.Equal(3, others.Declaration.OtherPeople.Count);
+            Assert.Null(ella.DateOfBirthErrorText);
+            Assert.Equal(4, others.Declaration.OtherPeople.Count);
             Assert.IsType<RebateDeclarationReviewViewModel>(NavigationHelper.MainNavigationStack.Last());
         }
 

@@ -1,6 +1,10 @@
 using System.Text.Json.Nodes;
 using Bunit;
+using Fusion.MobileHealthFund.Core;
+using Fusion.MobileHealthFund.Core.Models;
+using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels.Dependant;
+using Fusion.MobileHealthFund.Core.ViewModels.Membership;
 using Microsoft.AspNetCore.Components;
 using MobileHealthFund.Web.Pages.Dependant;
 using Xunit;
@@ -13,7 +17,7 @@ namespace MobileHealthFund.Tests
 
         private static string InTwoWeeks => DateTime.Today.AddDays(14).ToString("dd/MM/yyyy");
 
-        private static JsonNode Request(TestApp app) => app.Store.Memberships["20000002"]["transferRequests"]?["203"];
+        private static JsonNode Request(TestApp app) => app.Store.Memberships["20000002"]["transferRequests"]?["205"];
 
         private static void AssertOn(TestApp app, string route) => Assert.EndsWith(route, app.Get<NavigationManager>().Uri, StringComparison.OrdinalIgnoreCase);
 
@@ -25,22 +29,27 @@ namespace MobileHealthFund.Tests
             return page;
         }
 
-        /// <summary>Signs Sam in and starts to transfer Mia, as far as her contact details.</summary>
+        /// <summary>Signs Sam in and, from the people covered, starts to transfer Ella (205, a dependant of 26), as far as her contact details.</summary>
         private static async Task<IRenderedComponent<DependantTransferCoverPersonDetailsPage>> ToPersonDetails(TestApp app)
         {
             await app.SignIn("20000002", "Harbour#2026", 201);
+            app.Context.JSInterop.Setup<string>("getRadioValue", "transferCover").SetResult("true");
             app.Context.JSInterop.Setup<string>("getRadioValue", "TransferToSingleCover").SetResult("true");
-            Page<DependantTransferCoverPage>(app, page => Assert.Contains("Would Mia like to transfer", page.Find("legend").TextContent)).Find("form").Submit();
+            var members = app.Get<MembersViewModel>();
+            await members.Initialize();
+            await members.ViewDependantCoverageCommand.ExecuteAsync(members.Members.Single(person => person.FullName == "Ella Nguyen"));
+            Page<DependantCoveragePage>(app, page => Assert.Contains(Resources.TransferToSingleCoverPolicy, page.Markup)).Find("form").Submit();
+            Page<DependantTransferCoverPage>(app, page => Assert.Contains("Would Ella like to transfer", page.Find("legend").TextContent)).Find("form").Submit();
             Page<DependantTransferCoverInfoPage>(app, page => Assert.Contains("Transferring is as easy as 1, 2, 3", page.Markup)).Find("form").Submit();
-            return Page<DependantTransferCoverPersonDetailsPage>(app, page => Assert.Equal("Mia Nguyen", page.Find("input").GetAttribute("value")));
+            return Page<DependantTransferCoverPersonDetailsPage>(app, page => Assert.Equal("Ella Nguyen", page.Find("input").GetAttribute("value")));
         }
 
-        /// <summary>Goes on with Mia's phone, email and address to the cover type and start date.</summary>
+        /// <summary>Goes on with Ella's phone, email and address to the cover type and start date.</summary>
         private static async Task<IRenderedComponent<DependantTransferCoverTypePage>> ToCoverType(TestApp app)
         {
             var details = await ToPersonDetails(app);
             details.FindAll("input")[1].Input("0412 345 678");
-            details.FindAll("input")[2].Input("mia.nguyen@example.com");
+            details.FindAll("input")[2].Input("ella.nguyen@example.com");
             details.Find("form").Submit();
             var address = Page<DependantTransferCoverAddressPage>(app, page => Assert.Contains("City or suburb", page.Markup));
             address.FindAll("input")[0].Input("5 Ocean St");
@@ -58,7 +67,7 @@ namespace MobileHealthFund.Tests
             type.Find("select").Change("Extras only");
             type.Find("input").Change(InTwoWeeks);
             type.Find("form").Submit();
-            return Page<DependantTransferCoverSummaryPage>(app, page => Assert.Contains("Mia Nguyen", page.Markup));
+            return Page<DependantTransferCoverSummaryPage>(app, page => Assert.Contains("Ella Nguyen", page.Markup));
         }
 
         private static string[] SummaryValues(IRenderedComponent<DependantTransferCoverSummaryPage> summary) =>
@@ -69,7 +78,7 @@ namespace MobileHealthFund.Tests
         {
             using var app = new TestApp();
             var summary = await ToSummary(app);
-            Assert.Equal(new[] { "Mia Nguyen", "0412 345 678", "mia.nguyen@example.com", "5 Ocean St\nBondi NSW 2026", "Extras only", DateTime.Today.AddDays(14).ToString("dd MMM yyyy") }, SummaryValues(summary));
+            Assert.Equal(new[] { "Ella Nguyen", "0412 345 678", "ella.nguyen@example.com", "5 Ocean St\nBondi NSW 2026", "Extras only", DateTime.Today.AddDays(14).ToString("dd MMM yyyy") }, SummaryValues(summary));
 
             summary.Find("button[title='Edit Phone number']").Click();
             AssertOn(app, "/dependant/transfercoverupdatephone");
@@ -83,16 +92,17 @@ namespace MobileHealthFund.Tests
 
             summary.WaitForAssertion(() => AssertOn(app, "/dependant/transfercoversuccess"), Timeout);
             var success = app.Context.Render<DependantTransferCoverSuccessPage>();
-            Assert.Contains("We'll contact Mia soon", success.Markup);
+            Assert.Contains("We'll contact Ella soon", success.Markup);
             Assert.Equal("02 9300 1234", (string)Request(app)["phoneNumber"]);
             Assert.Equal("Bondi", (string)Request(app)["address"]["suburb"]);
             Assert.Equal("Extras only", (string)Request(app)["coverType"]);
             Assert.True((bool)Request(app)["hasConsent"]);
 
             var info = app.Get<DependantTransferCoverInfoViewModel>();
+            info.Prepare(new TransferCoverDetails { Person = (await app.Get<IDataService>().GetMembership(default)).People.Single(person => person.PersonId == 205) });
             await info.Initialize();
             Assert.True(info.ShowAlternateFlow);
-            Assert.Contains("We already have a request to transfer **Mia**", info.AlternateFlowText);
+            Assert.Contains("We already have a request to transfer **Ella**", info.AlternateFlowText);
         }
 
         [Fact]
@@ -101,7 +111,7 @@ namespace MobileHealthFund.Tests
             using var app = new TestApp();
             var details = await ToPersonDetails(app);
             details.FindAll("input")[1].Input("0412 345");
-            details.FindAll("input")[2].Input("mia.nguyen@");
+            details.FindAll("input")[2].Input("ella.nguyen@");
             details.Find("form").Submit();
             details.WaitForAssertion(() => Assert.Contains("Please enter a valid phone number, including the area code.", details.Markup), Timeout);
             Assert.Contains("Please enter a valid email address.", details.Markup);
