@@ -28,6 +28,7 @@ namespace Fusion.MobileHealthFund.Core.Models
         Help,
         HelpAndFaqs,
         Contact,
+        BookAnAppointment,
         Feedback,
         TermsAndConditions,
         SignOut,

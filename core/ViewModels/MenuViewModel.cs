@@ -1,6 +1,7 @@
 using Fusion.MobileHealthFund.Core.Models;
 using Fusion.MobileHealthFund.Core.Services;
 using Fusion.MobileHealthFund.Core.ViewModels.AddClaim;
+using Fusion.MobileHealthFund.Core.ViewModels.Appointments;
 using Fusion.MobileHealthFund.Core.ViewModels.ChangePassword;
 using Fusion.MobileHealthFund.Core.ViewModels.Feedback;
 using Fusion.MobileHealthFund.Core.ViewModels.Inbox;
@@ -135,6 +136,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels
                     {
                         Page(MenuItemType.HelpAndFaqs, Resources.MenuHelpAndFaqs, typeof(HelpViewModel)),
                         Page(MenuItemType.Contact, Resources.ContactUs, typeof(ContactUsWebViewModel)),
+                        Page(MenuItemType.BookAnAppointment, Resources.BookAnAppointmentTitle, typeof(BookAnAppointmentViewModel)),
                         Page(MenuItemType.Feedback, Resources.AppFeedback, typeof(FeedbackSelectionViewModel)),
                         Page(MenuItemType.TermsAndConditions, Resources.TermsAndConditions, typeof(TermsAndConditionsAltViewModel)),
                     },

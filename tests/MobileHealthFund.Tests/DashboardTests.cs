@@ -78,6 +78,7 @@ namespace MobileHealthFund.Tests
                 [MenuItemType.ChangePassword] = "changepassword/currentpassword",
                 [MenuItemType.HelpAndFaqs] = "help",
                 [MenuItemType.Contact] = "contactusweb",
+                [MenuItemType.BookAnAppointment] = "appointments/bookanappointment",
                 [MenuItemType.Feedback] = "feedback/selection",
                 [MenuItemType.TermsAndConditions] = "termsandconditionsalt",
             };

@@ -1,6 +1,8 @@
 using Blazored.Modal;
 using Blazored.Modal.Services;
 using Bunit;
+using Fusion.MobileHealthFund.Core.ViewModels;
+using Microsoft.AspNetCore.Components;
 using MobileHealthFund.Web.Pages;
 using MobileHealthFund.Web.Pages.Appointments;
 using MobileHealthFund.Web.Pages.ContactUs;
@@ -8,6 +10,7 @@ using MobileHealthFund.Web.Pages.Help;
 using MobileHealthFund.Web.Pages.TermsAndConditions;
 using MobileHealthFund.Web.Services;
 using Xunit;
+using R = Fusion.MobileHealthFund.Core.Resources;
 
 namespace MobileHealthFund.Tests
 {
@@ -30,10 +33,19 @@ namespace MobileHealthFund.Tests
 
             Assert.Contains("These terms and conditions apply", app.Context.Render<TermsAndConditionsAltPage>().Markup);
 
+            var menuViewModel = app.Get<MenuViewModel>();
+            await menuViewModel.Initialize();
+            var menu = app.Context.Render<Menu>(parameters => parameters.Add(p => p.ViewModel, menuViewModel));
+            Assert.Equal(R.BookAnAppointmentTitle, menu.Find("#main-menu__book-an-appointment-button-title").TextContent.Trim());
+            menu.Find("#main-menu__book-an-appointment-button").Click();
+            menu.WaitForAssertion(() => Assert.EndsWith("/appointments/bookanappointment", app.Get<NavigationManager>().Uri), TimeSpan.FromSeconds(10));
             var booking = app.Context.Render<BookAnAppointment>();
             booking.WaitForAssertion(() => booking.Find("#third-party-claim_yes").Click(), TimeSpan.FromSeconds(10));
             booking.WaitForAssertion(() => Assert.Equal("https://www.example-healthfund.com.au/book/dental",
                 app.Context.JSInterop.VerifyInvoke("open").Arguments[0]), TimeSpan.FromSeconds(10));
+            booking.Find("#third-party-claim_no").Click();
+            booking.WaitForAssertion(() => Assert.Equal("https://www.example-healthfund.com.au/book/optical",
+                app.Context.JSInterop.VerifyInvoke("open", 2)[1].Arguments[0]), TimeSpan.FromSeconds(10));
         }
 
         [Fact]
