@@ -127,7 +127,11 @@ namespace MobileHealthFund.Tests
             var birthDate = DateTime.Today.AddYears(-25).AddDays(30);
             await (await OpenMiasCoverage(app, people => people[2]["birthDate"] = birthDate.ToString("yyyy-MM-dd"))).ReviewCoverCommand.ExecuteAsync();
             await Current<StudentStatusViewModel>().NotStudentCommand.ExecuteAsync();
-            await Current<DependantFamilyCoverViewModel>().ContinueFamilyCoverCommand.ExecuteAsync();
+            var familyCover = Current<DependantFamilyCoverViewModel>();
+            await familyCover.EndCoverCommand.ExecuteAsync();
+            await Current<DependantTransferCoverViewModel>().EndCoverCommand.ExecuteAsync();
+            Assert.Equal(("Mia's cover will end", false), (Current<DependantEndCoverViewModel>().Heading, Current<DependantEndCoverViewModel>().DirectFromCoveragePage));
+            await familyCover.ContinueFamilyCoverCommand.ExecuteAsync();
             var date = Current<DependantFamilyCoverDateViewModel>();
 
             foreach (var (start, error) in new (DateTime?, string)[]

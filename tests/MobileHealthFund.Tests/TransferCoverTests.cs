@@ -29,17 +29,15 @@ namespace MobileHealthFund.Tests
             return page;
         }
 
-        /// <summary>Signs Sam in and, from the people covered, starts to transfer Ella (205, a dependant of 26), as far as her contact details.</summary>
+        /// <summary>Signs Sam in and, from the people covered, starts to transfer Ella (205, a dependant of 26), straight to how a transfer goes and on to her contact details.</summary>
         private static async Task<IRenderedComponent<DependantTransferCoverPersonDetailsPage>> ToPersonDetails(TestApp app)
         {
             await app.SignIn("20000002", "Harbour#2026", 201);
             app.Context.JSInterop.Setup<string>("getRadioValue", "transferCover").SetResult("true");
-            app.Context.JSInterop.Setup<string>("getRadioValue", "TransferToSingleCover").SetResult("true");
             var members = app.Get<MembersViewModel>();
             await members.Initialize();
             await members.ViewDependantCoverageCommand.ExecuteAsync(members.Members.Single(person => person.FullName == "Ella Nguyen"));
             Page<DependantCoveragePage>(app, page => Assert.Contains(Resources.TransferToSingleCoverPolicy, page.Markup)).Find("form").Submit();
-            Page<DependantTransferCoverPage>(app, page => Assert.Contains("Would Ella like to transfer", page.Find("legend").TextContent)).Find("form").Submit();
             Page<DependantTransferCoverInfoPage>(app, page => Assert.Contains("Transferring is as easy as 1, 2, 3", page.Markup)).Find("form").Submit();
             return Page<DependantTransferCoverPersonDetailsPage>(app, page => Assert.Equal("Ella Nguyen", page.Find("input").GetAttribute("value")));
         }
@@ -93,6 +91,8 @@ namespace MobileHealthFund.Tests
             summary.WaitForAssertion(() => AssertOn(app, "/dependant/transfercoversuccess"), Timeout);
             var success = app.Context.Render<DependantTransferCoverSuccessPage>();
             Assert.Contains("We'll contact Ella soon", success.Markup);
+            success.Find("button").Click();
+            Assert.Equal(-7, app.Context.JSInterop.VerifyInvoke("goBackMany").Arguments[0]);
             Assert.Equal("02 9300 1234", (string)Request(app)["phoneNumber"]);
             Assert.Equal("Bondi", (string)Request(app)["address"]["suburb"]);
             Assert.Equal("Extras only", (string)Request(app)["coverType"]);

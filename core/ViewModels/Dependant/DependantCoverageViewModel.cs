@@ -19,7 +19,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Dependant
         {
             Title = Resources.DependantCoverageTitle;
             ReviewCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<StudentStatusViewModel, FamilyCoverDetails>(Details));
-            TransferCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate(typeof(DependantTransferCoverViewModel), Person));
+            TransferCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<DependantTransferCoverInfoViewModel, TransferCoverDetails>(new TransferCoverDetails { Person = Person }));
             EndCoverCommand = new MvxAsyncCommand(() =>
             {
                 Details.DirectFromCoveragePage = true;

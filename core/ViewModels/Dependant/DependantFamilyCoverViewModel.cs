@@ -10,11 +10,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Dependant
         {
             Title = Resources.ReviewFamilyCover;
             ContinueFamilyCoverCommand = new MvxAsyncCommand(() => GoTo<DependantFamilyCoverDateViewModel>());
-            EndCoverCommand = new MvxAsyncCommand(() =>
-            {
-                Details.DirectFromCoveragePage = false;
-                return GoTo<DependantEndCoverViewModel>();
-            });
+            EndCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate(typeof(DependantTransferCoverViewModel), Person));
         }
 
         public string BodyLabel => string.Format(Resources.FamilyCoverQuestion, GivenName);

@@ -19,7 +19,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Dependant
             Title = Resources.TransferToSingleCoverPolicy;
             TransferCommand = new MvxAsyncCommand(() => NavigationService.Navigate<DependantTransferCoverInfoViewModel, TransferCoverDetails>(
                 new TransferCoverDetails { Person = Person, ShowTransfer = false }), () => Person != null);
-            EndCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<DependantEndCoverViewModel>(), () => Person != null);
+            EndCoverCommand = new MvxAsyncCommand(() => NavigationService.Navigate<DependantEndCoverViewModel, FamilyCoverDetails>(new FamilyCoverDetails { Person = Person }), () => Person != null);
         }
 
         public Person Person { get => _person; set => SetProperty(ref _person, value); }
