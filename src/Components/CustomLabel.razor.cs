@@ -8,6 +8,7 @@ namespace MobileHealthFund.Web.Components;
 public class CustomLabel : ComponentBase
 {
     [Parameter] public string Value { get; set; }
+    [Parameter] public bool IsHtmlMarkUp { get; set; }
     [Parameter] public string Label { get; set; }
     [Parameter] public EntryIconType EntryIconType { get; set; }
     [Parameter] public Func<Task> Function { get; set; }
@@ -26,7 +27,12 @@ public class CustomLabel : ComponentBase
         builder.CloseElement();
         builder.OpenElement(7, "label");
         builder.AddAttribute(8, "class", "custom-label__value font-body-medium");
-        builder.AddContent(9, (MarkupString)Value);
+        // Only a value marked IsHtmlMarkUp, whose parts the caller has encoded, goes in as markup.
+        // Any other value is encoded as text.
+        if (IsHtmlMarkUp)
+            builder.AddContent(9, (MarkupString)Value);
+        else
+            builder.AddContent(10, Value);
         builder.CloseElement();
         builder.CloseElement();
 

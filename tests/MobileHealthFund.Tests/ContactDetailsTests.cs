@@ -58,6 +58,8 @@ namespace MobileHealthFund.Tests
             Assert.Contains("0411 222 333", details.Markup);
             Assert.Contains("sam.new@example.com", details.Markup);
             Assert.Contains("Neutral Bay NSW 2089", details.Markup);
+            // The home address keeps one line per part.
+            Assert.NotEmpty(details.FindAll(".custom-label__value br"));
         }
 
         [Fact]

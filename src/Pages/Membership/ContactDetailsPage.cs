@@ -103,6 +103,7 @@ namespace MobileHealthFund.Web.Pages.Membership
                         __builder2.AddAttribute(29, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Resources.HomeAddress));
                         // The home row uses FormattedWeb, while the postal row uses Formatted.
                         __builder2.AddAttribute(30, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ViewModel.HomeAddress.FormattedWeb));
+                        __builder2.AddAttribute(30, "IsHtmlMarkUp", true);
                         __builder2.AddAttribute(31, "EntryIconType", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Fusion.MobileHealthFund.Core.Models.EntryIconType>(ViewModel.CanEditHomeAddress ? Fusion.MobileHealthFund.Core.Models.EntryIconType.Info : Fusion.MobileHealthFund.Core.Models.EntryIconType.NoIcon));
                         // HomeAddress is read when the row is tapped, not when it renders, so the
                         // editor gets whatever the view model holds at that moment.

@@ -69,6 +69,7 @@ namespace MobileHealthFund.Web.Pages.RebateDeclaration
                     __builder2.OpenComponent<CustomLabel>(23);
                     __builder2.AddAttribute(24, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Fusion.MobileHealthFund.Core.Resources.MedicareCardDetails));
                     __builder2.AddAttribute(25, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ViewModel.MedicareDetails.FormattedWeb));
+                    __builder2.AddAttribute(25, "IsHtmlMarkUp", true);
                     // The icon and the edit function both depend on CanUpdateRebateDetails: a
                     // chevron with a command, or a disabled icon with a null function.
                     __builder2.AddAttribute(26, "EntryIconType", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Fusion.MobileHealthFund.Core.Models.EntryIconType>(GetIconType()));
