@@ -4,6 +4,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using MobileHealthFund.Web.Helpers;
 using MvvmCross.Commands;
+using System.Linq;
+using System.Net;
 using System.Text;
 
 namespace MobileHealthFund.Web.Components
@@ -17,7 +19,7 @@ namespace MobileHealthFund.Web.Components
     /// [link text](action) where action is contact, terms, paymentWithAmount or rebate
     /// </code>
     /// </summary>
-    public class MarkdownLabel : ComponentBase
+    public class MarkdownLabel : ComponentBase, IDisposable
     {
         /// <summary>
         /// The javascript unique Id
@@ -28,6 +30,11 @@ namespace MobileHealthFund.Web.Components
         /// Object reference for javascript calls
         /// </summary>
         private DotNetObjectReference<MarkdownLabel> DotNetHelper;
+
+        /// <summary>
+        /// The markdown whose links have their click listeners
+        /// </summary>
+        private string ListenedMarkdown;
 
         /// <summary>
         /// Markdown to convert to HTML
@@ -125,7 +132,7 @@ namespace MobileHealthFund.Web.Components
                         output.AppendFormat("<span>{0}</span>", Markdown[pos..]);
                         break;
                     }
-                    var text = Markdown[(pos + 1)..closePos];
+                    var text = WebUtility.HtmlEncode(Markdown[(pos + 1)..closePos]);
 
                     var openLinkPos = Markdown.IndexOf('(', closePos + 1);
                     // Without a complete (target), only the "[text]" part is emitted and parsing
@@ -164,13 +171,17 @@ namespace MobileHealthFund.Web.Components
                         {
                             output.AppendFormat("<a href=\"#\" data-rebate>{0}</a>", text);
                         }
+                        else if (IsScriptHref(href))
+                        {
+                            output.AppendFormat("<a>{0}</a>", text);
+                        }
                         else if (href.StartsWith("https://"))
                         {
-                            output.AppendFormat("<a href={0} target=\"_blank\">{1}</a>", href, text);
+                            output.AppendFormat("<a href=\"{0}\" target=\"_blank\">{1}</a>", WebUtility.HtmlEncode(href), text);
                         }
                         else
                         {
-                            output.AppendFormat("<a href={0}>{1}</a>", href, text);
+                            output.AppendFormat("<a href=\"{0}\">{1}</a>", WebUtility.HtmlEncode(href), text);
                         }
                     }
                     else
@@ -195,18 +206,39 @@ namespace MobileHealthFund.Web.Components
             return new MarkupString(output.ToString());
         }
 
+        private static bool IsScriptHref(string href)
+        {
+            var colon = href.IndexOf(':');
+            if (colon == -1)
+                return false;
+            var scheme = new string(href[..colon].Where(c => !char.IsWhiteSpace(c) && !char.IsControl(c)).ToArray()).ToLowerInvariant();
+            return scheme == "javascript" || scheme == "vbscript" || scheme == "data";
+        }
+
         /// <summary>
         /// Adds javascript ending code that uses callback methods implemented here
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
             // The string handler names passed here must match the [JSInvokable] method names below
-            // exactly.
-            DotNetHelper = DotNetObjectReference.Create(this);
-            await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-contact]", "JsContactClickHandler");
-            await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-terms]", "JsTermsClickHandler");
-            await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-paymentWithAmount]", "JsPaymentWithAmountHandler");
-            await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-rebate]", "JsRebateHandler");
+            // exactly. Links are wired once for each markdown rendered, so a re-render adds no second
+            // listener, while links that arrive with new markdown still get theirs.
+            if (Markdown == ListenedMarkdown)
+                return;
+            ListenedMarkdown = Markdown;
+            DotNetHelper ??= DotNetObjectReference.Create(this);
+            try
+            {
+                await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-contact]", "JsContactClickHandler");
+                await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-terms]", "JsTermsClickHandler");
+                await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-paymentWithAmount]", "JsPaymentWithAmountHandler");
+                await JS.InvokeVoidAsync("addClickListener", DotNetHelper, $"[data-id='{UniqueId}']", "[data-rebate]", "JsRebateHandler");
+            }
+            catch (ObjectDisposedException)
+            {
+                // The label was removed while its links were being wired, and Dispose has
+                // released the reference.
+            }
         }
 
         /// <summary>
