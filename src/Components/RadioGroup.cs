@@ -55,8 +55,8 @@ namespace MobileHealthFund.Web.Components
                 __builder.AddAttribute(7, "Label", (object)(key));
                 __builder.AddAttribute(8, "OnClickFunction", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<T>(this, UpdateValue));
                 // Compared as strings, so distinct values with the same ToString all appear
-                // checked; a null Value or option throws here.
-                __builder.AddAttribute(9, "IsChecked", (object)(value.ToString() == Value.ToString()));
+                // checked; a null Value or option compares as null.
+                __builder.AddAttribute(9, "IsChecked", (object)(value?.ToString() == Value?.ToString()));
                 __builder.CloseComponent();
             }
             __builder.CloseElement();
