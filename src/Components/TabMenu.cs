@@ -135,9 +135,9 @@ namespace MobileHealthFund.Web.Components
 
         private async Task SetValue(TValue value)
         {
-            // Equals is called on the current selection, so a null SelectedValue throws. Picking
+            // The default equality comparer handles a null SelectedValue. Picking
             // the tab that is already selected does not notify the parent.
-            if (!SelectedValue.Equals(value))
+            if (!EqualityComparer<TValue>.Default.Equals(SelectedValue, value))
             {
                 SelectedValue = value;
 
