@@ -157,9 +157,9 @@ namespace MobileHealthFund.Web.Components
                         }
                         else
                         {
-                            // With no bounds set, a parsed date clears only ErrorText. IsError is
-                            // left as it was.
+                            // With no bounds set, a parsed date clears IsError and ErrorText.
                             DateValue = date;
+                            IsError = false;
                             ErrorText = string.Empty;
                         }
                     }
