@@ -42,7 +42,13 @@ namespace MobileHealthFund.Web.Extensions
         public static string? GetIcon(this WebClaimEffectiveType webClaimEffectiveType, string? tag)
         {
             // The first attribute whose tag matches wins; no match returns null.
-            foreach (var attribute in webClaimEffectiveType.GetAttributesOfType<Icon>())
+            var attributes = webClaimEffectiveType.GetAttributesOfType<Icon>();
+            if (attributes == null)
+            {
+                return null;
+            }
+
+            foreach (var attribute in attributes)
             {
                 if (attribute.Tag == tag)
                 {
