@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -262,8 +263,18 @@ namespace MobileHealthFund.Web.Pages.AddClaim
             ViewModel.ErrorText = string.Empty;
 
             // At most 10 files are accepted per selection. Picking more makes GetMultipleFiles
-            // throw, and because this call sits outside the try, no file from that batch is added.
-            var files = e.GetMultipleFiles(10);
+            // throw, so no file from that batch is added and the maximum message is shown.
+            IReadOnlyList<IBrowserFile> files;
+            try
+            {
+                files = e.GetMultipleFiles(10);
+            }
+            catch (InvalidOperationException)
+            {
+                ViewModel.ErrorText = Resources.MaximumImagesSelectedMessage;
+                StateHasChanged();
+                return;
+            }
             var errorList = "";
             foreach (var file in files)
             {
