@@ -350,7 +350,7 @@ namespace MobileHealthFund.Web.Pages.Claims
             // the render condition needs a value, so the list branch is shown rather than an empty
             // state.
             _hasClaims = null;
-            await _virtualList.RefreshDataAsync();
+            await (_virtualList?.RefreshDataAsync() ?? Task.CompletedTask);
             StateHasChanged();
         }
     }
