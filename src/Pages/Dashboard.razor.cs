@@ -14,7 +14,7 @@ using Fusion.MobileHealthFund.Core.Helpers;
 
 namespace MobileHealthFund.Web.Pages
 {
-    public class Dashboard : ComponentBase
+    public class Dashboard : ComponentBase, IDisposable
     {
         /// <summary>
         /// Scoped CSS attribute stamped on every element so the isolated stylesheet's selectors
@@ -419,6 +419,14 @@ namespace MobileHealthFund.Web.Pages
             else
             {
                 NavigationManager.NavigateTo("", false, false);
+            }
+        }
+
+        void IDisposable.Dispose()
+        {
+            if (DashboardViewModel != null)
+            {
+                DashboardViewModel.PropertyChanged -= ViewModel_PropertyChanged;
             }
         }
 
