@@ -160,6 +160,10 @@ namespace MobileHealthFund.Tests
             Assert.True(dependant.ShowStudentField);
             await dependant.NextCommand.ExecuteAsync();
             var declaration = Current<StudentDeclarationViewModel>();
+            var year = app.Context.Render<MobileHealthFund.Web.Pages.Membership.AddPeople.StudentDeclarationPage>().FindAll("input")[2];
+            Assert.False(year.HasAttribute("readonly"));
+            year.Input("2025");
+            Assert.Equal("2025", person.StudentYearText);
             await declaration.NextCommand.ExecuteAsync();
             Assert.Equal("Please enter the school or institution.", declaration.SchoolErrorMessage);
             Assert.NotNull(declaration.ErrorText);

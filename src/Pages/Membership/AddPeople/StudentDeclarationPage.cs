@@ -59,9 +59,9 @@ namespace MobileHealthFund.Web.Pages.Membership.AddPeople
                 __builder2.AddMarkupContent(20, "\n\n        ");
                 __builder2.OpenComponent<TextField>(21);
                 __builder2.AddAttribute(22, "Label", (object)Resources.YearStudyCommencesYYYY);
-                // Marked read-only, so the ValueChanged binding below fires only if the field
-                // ignores ReadOnly.
-                __builder2.AddAttribute(23, "ReadOnly", (object)true);
+                // Editable, so the ValueChanged binding below writes each edit into
+                // NewPerson.StudentYearText.
+                __builder2.AddAttribute(23, "ReadOnly", (object)false);
                 __builder2.AddAttribute(24, "Value", (object)ViewModel.NewPerson.StudentYearText);
                 __builder2.AddAttribute(25, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => ViewModel.NewPerson.StudentYearText = __value, ViewModel.NewPerson.StudentYearText)));
                 __builder2.CloseComponent();
