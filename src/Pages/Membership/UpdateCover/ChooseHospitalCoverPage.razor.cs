@@ -68,6 +68,8 @@ namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
                     ViewModel.ChangeCoverRequestHelper.SelectedHospitalCode = Value.ChangeCoverId;
                     ViewModel.ChangeCoverRequestHelper.UpdatingFromClosedHospitalProduct = true;
                     await ViewModel.SelectCoverCommand.ExecuteAsync(Value.HospitalCoverCode);
+                    this.StateHasChanged();
+                    return;
                 }
                 else
                 {
