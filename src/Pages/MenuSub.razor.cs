@@ -17,7 +17,7 @@ namespace MobileHealthFund.Web.Pages
     /// Flat list of one menu item's visible children, shown as buttons. Unlike Menu, it never
     /// closes a menu or expands nested entries.
     /// </summary>
-    public class MenuSub : ComponentBase
+    public class MenuSub : ComponentBase, System.IDisposable
     {
         private const string CssScope = "b-hzcbgr8uq7";
 
@@ -85,6 +85,14 @@ namespace MobileHealthFund.Web.Pages
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs eventArgs)
         {
             StateHasChanged();
+        }
+
+        public void Dispose()
+        {
+            if (ViewModel != null)
+            {
+                ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+            }
         }
 
         /// <summary>
