@@ -182,10 +182,12 @@ namespace MobileHealthFund.Web.Pages
                 {
                     Console.WriteLine("Content: " + exception.Content);
                     Console.WriteLine($"Status: {exception.StatusCode}");
+                    NavigationManager.NavigateTo("", forceLoad: false, replace: false);
                 }
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception);
+                    NavigationManager.NavigateTo("", forceLoad: false, replace: false);
                 }
             }
             else
