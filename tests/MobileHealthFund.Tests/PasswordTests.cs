@@ -37,8 +37,9 @@ namespace MobileHealthFund.Tests
             verification.WaitForAssertion(() => Assert.EndsWith("/resetpassword/selectcommunication", navigation.Uri), TimeSpan.FromSeconds(10));
 
             var select = app.Context.Render<ResetPasswordSelectCommunicationPage>();
-            var email = ((ResetPasswordSelectCommunicationViewModel)NavigationHelper.MainNavigationStack.Last()).Communications.Single(c => c.Id == "email");
-            app.Context.JSInterop.Setup<string>("getRadioValue", "radioCommunication").SetResult(email.Contact);
+            var communications = ((ResetPasswordSelectCommunicationViewModel)NavigationHelper.MainNavigationStack.Last()).Communications;
+            Assert.DoesNotContain("alex.citizen@example.com", select.Markup);
+            app.Context.JSInterop.Setup<string>("getRadioValue", "radioCommunication").SetResult(communications.IndexOf(communications.Single(c => c.Id == "email")).ToString());
             select.Find("form").Submit();
             select.WaitForAssertion(() => Assert.EndsWith("/resetpassword/codeentry", navigation.Uri), TimeSpan.FromSeconds(10));
             Assert.Equal("alex.citizen@example.com", app.Store.SentCodes.Last().Destination);

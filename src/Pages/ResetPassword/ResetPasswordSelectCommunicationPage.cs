@@ -81,9 +81,9 @@ public class ResetPasswordSelectCommunicationPage : ViewModelComponent<ResetPass
 							builder.AddAttribute(20, "name", "radioCommunication");
 							builder.AddAttribute(21, "class", "form-check-input visuallyhidden");
 							builder.AddAttribute(22, "id", radioInputId);
-							// The radio value is the raw contact; Next matches the selection back
-							// by Contact, so contacts must be distinct to choose reliably.
-							builder.AddAttribute(23, "Value", communication.Contact);
+							// The radio value is the list index; Next matches the selection back
+							// by that index.
+							builder.AddAttribute(23, "Value", count.ToString());
 							builder.CloseElement();
 
 							builder.OpenElement(24, "label");
@@ -108,7 +108,7 @@ public class ResetPasswordSelectCommunicationPage : ViewModelComponent<ResetPass
 							builder.AddAttribute(37, "name", "radioCommunication");
 							builder.AddAttribute(38, "class", "form-check-input visuallyhidden");
 							builder.AddAttribute(39, "id", radioInputId);
-							builder.AddAttribute(40, "Value", communication.Contact);
+							builder.AddAttribute(40, "Value", count.ToString());
 							builder.CloseElement();
 
 							builder.OpenElement(41, "label");
@@ -196,7 +196,9 @@ public class ResetPasswordSelectCommunicationPage : ViewModelComponent<ResetPass
 			var selectedCommunicationString = await JS.InvokeAsync<string>("getRadioValue", "radioCommunication");
 			if (selectedCommunicationString is {})
 			{
-				var selectedCommunication = ViewModel.Communications.FirstOrDefault(x => x.Contact == selectedCommunicationString);
+				var selectedCommunication = int.TryParse(selectedCommunicationString, out var selectedIndex)
+					? ViewModel.Communications.ElementAtOrDefault(selectedIndex)
+					: default;
 
 				if (selectedCommunication is {})
 				{
