@@ -23,7 +23,7 @@ namespace MobileHealthFund.Web.Pages
     /// </summary>
     [Layout(typeof(MenuLayout))]
     [Route("/home")]
-    public class Root : ComponentBase
+    public class Root : ComponentBase, IDisposable
     {
         [Inject]
         public RootViewModel ViewModel { get; set; }
@@ -138,6 +138,16 @@ namespace MobileHealthFund.Web.Pages
             }
 
             return base.OnAfterRenderAsync(firstRender);
+        }
+
+        public void Dispose()
+        {
+            NavigationHelper.PropertyChanged -= NavigationHelper_PropertyChanged;
+
+            if (NavigationHelper.DashboardViewModel != null)
+            {
+                NavigationHelper.DashboardViewModel.PropertyChanged -= DashboardViewModel_PropertyChanged;
+            }
         }
     }
 }
