@@ -36,7 +36,12 @@ namespace MobileHealthFund.Web.Pages.SubmitDocument
         {
             dropClass = string.Empty;
             ViewModel.ErrorText = string.Empty;
-            // A selection of more than 10 files throws here, before any file is added.
+            // A selection of more than 10 files is refused here, before any file is added.
+            if (e.FileCount > 10)
+            {
+                ViewModel.ErrorText = Resources.MaximumImagesSelectedMessage;
+                return;
+            }
             var selectedFiles = e.GetMultipleFiles(10);
             var errorList = "";
             foreach (var file in selectedFiles)
