@@ -216,6 +216,7 @@ namespace MobileHealthFund.Web.Services
                 vm = _serviceProvider.GetRequiredService<StartViewModel>() as BaseViewModel;
                 NavigationHelper.SetCurrentViewModel(vm);
                 _navigationManager.NavigateTo("");
+                return Task.FromResult(true);
             }
             else if (!_authenticationHelper.IsAuthenticated && (!Attribute.IsDefined(viewModelType, typeof(AllowAnonymousAccessAttribute)) || Attribute.IsDefined(viewModelType, typeof(WebRequiresAuthenticatedAccessAttribute))))
             {
