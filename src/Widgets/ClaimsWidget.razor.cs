@@ -20,9 +20,9 @@ namespace MobileHealthFund.Web.Widgets
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            // Same test as View, so the button label always matches the command it runs; this path
-            // reads SelectedPerson without a null check.
-            var canStartClaiming = !ViewModel.IsBusy && ViewModel.IsEmpty && !ViewModel.SelectedPerson.IsPrivate;
+            // Same test as View, so the button label always matches the command it runs; a null
+            // SelectedPerson is treated as not private.
+            var canStartClaiming = !ViewModel.IsBusy && ViewModel.IsEmpty && !(ViewModel.SelectedPerson?.IsPrivate ?? false);
             var buttonText = canStartClaiming
                 ? (ViewModel.HelpVisible ? Resources.FindOutHowToClaim : Resources.StartClaiming)
                 : Resources.ViewClaims;
@@ -55,7 +55,7 @@ namespace MobileHealthFund.Web.Widgets
                 return;
             }
 
-            // Unlike the button logic, a null SelectedPerson is treated as not private here.
+            // As in the button logic, a null SelectedPerson is treated as not private here.
             if (ViewModel.SelectedPerson?.IsPrivate ?? false)
             {
                 OpenEmptyState(builder, 10, "content_header_private");
@@ -138,7 +138,7 @@ namespace MobileHealthFund.Web.Widgets
         {
             // Empty and not private: help page or add-claim. Otherwise, when loaded, the claims
             // list; while busy the button does nothing.
-            if (!ViewModel.IsBusy && ViewModel.IsEmpty && !ViewModel.SelectedPerson.IsPrivate)
+            if (!ViewModel.IsBusy && ViewModel.IsEmpty && !(ViewModel.SelectedPerson?.IsPrivate ?? false))
             {
                 if (ViewModel.HelpVisible)
                 {
