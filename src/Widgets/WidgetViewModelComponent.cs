@@ -17,6 +17,8 @@ namespace MobileHealthFund.Web.Widgets
         [Parameter]
         public TViewModel ViewModel { get; set; } = default!;
 
+        private TViewModel? _subscribedViewModel;
+
         protected override async Task OnInitializedAsync()
         {
             if (ViewModel is not null)
@@ -24,6 +26,7 @@ namespace MobileHealthFund.Web.Widgets
                 // Subscribe before initialising so property changes raised during Initialize
                 // already trigger re-renders.
                 ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+                _subscribedViewModel = ViewModel;
 
                 // A view model reused across renders is not initialised again; an explicit render
                 // is requested instead so current data shows.
@@ -34,6 +37,24 @@ namespace MobileHealthFund.Web.Widgets
             }
 
             await base.OnInitializedAsync();
+        }
+
+        protected override async Task OnParametersSetAsync()
+        {
+            if (!ReferenceEquals(ViewModel, _subscribedViewModel))
+            {
+                if (_subscribedViewModel is not null)
+                    _subscribedViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+                _subscribedViewModel = ViewModel;
+                if (ViewModel is not null)
+                {
+                    ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+                    if (!ViewModel.IsInitialised)
+                        await ViewModel.Initialize();
+                }
+            }
+
+            await base.OnParametersSetAsync();
         }
 
         protected void ViewModel_PropertyChanged(object? sender, PropertyChangedEventArgs e)
@@ -55,8 +76,8 @@ namespace MobileHealthFund.Web.Widgets
         {
             // Unsubscribing stops a longer-lived view model from keeping this component alive and
             // calling StateHasChanged on it after disposal.
-            if (ViewModel is not null)
-                ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+            if (_subscribedViewModel is not null)
+                _subscribedViewModel.PropertyChanged -= ViewModel_PropertyChanged;
         }
     }
 }
