@@ -249,7 +249,7 @@ namespace MobileHealthFund.Web.Pages.Claims
                 return new ItemsProviderResult<Claim>(new List<Claim>(), 0);
             }
 
-            ClaimSearchParams request2 = new()
+            ClaimSearchParams searchParams = new()
             {
                 claimTypeCode = ViewModel.SelectedType?.Code,
                 personId = ViewModel.SelectedPerson?.PersonId,
@@ -262,28 +262,28 @@ namespace MobileHealthFund.Web.Pages.Claims
             switch (ViewModel.ClaimDateSearchType)
             {
                 case DateSearchType.LastSixMonths:
-                    request2.dateFrom = DateTime.Today.AddMonths(-6);
-                    request2.dateTo = null;
+                    searchParams.dateFrom = DateTime.Today.AddMonths(-6);
+                    searchParams.dateTo = null;
                     break;
                 case DateSearchType.PastYear:
-                    request2.dateFrom = DateTime.Today.AddMonths(-12);
-                    request2.dateTo = null;
+                    searchParams.dateFrom = DateTime.Today.AddMonths(-12);
+                    searchParams.dateTo = null;
                     break;
                 case DateSearchType.CustomYear:
-                    request2.dateFrom = ViewModel.CustomServiceFromDate;
-                    request2.dateTo = ViewModel.CustomServiceToDate;
+                    searchParams.dateFrom = ViewModel.CustomServiceFromDate;
+                    searchParams.dateTo = ViewModel.CustomServiceToDate;
                     break;
             }
 
             // The virtualizer's window maps straight onto paging. A request for StartIndex 20 and
             // Count 10 becomes skip 20, take 10. includeCount is needed because totalItemCount
             // below depends on the count.
-            request2.take = request.Count;
-            request2.skip = request.StartIndex;
-            request2.includeCount = true;
+            searchParams.take = request.Count;
+            searchParams.skip = request.StartIndex;
+            searchParams.includeCount = true;
 
             var claimsListResponse = await DataService
-                .GetClaims(request2, request.CancellationToken)
+                .GetClaims(searchParams, request.CancellationToken)
                 .ConfigureAwait(true);
 
             // Only the first page after a reset decides whether the search has results. Later
