@@ -156,10 +156,10 @@ namespace MobileHealthFund.Web.Pages
             }
 
             // Uses the local clock hour: 0–11 is morning, 12–16 afternoon, 17–23 evening.
-            int timeNow = DateTime.Now.Hour;
+            int hour = DateTime.Now.Hour;
 
-            if (timeNow < 12) TimePeriod = "morning";
-            else if (timeNow < 17) TimePeriod = "afternoon";
+            if (hour < 12) TimePeriod = "morning";
+            else if (hour < 17) TimePeriod = "afternoon";
             else TimePeriod = "evening";
         }
 

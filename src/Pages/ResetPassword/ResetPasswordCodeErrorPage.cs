@@ -39,13 +39,13 @@ namespace MobileHealthFund.Web.Pages.ResetPassword
             }
 
             // This uses the device's local hour, 0 to 23.
-            var now = DateTime.Now.Hour;
+            var hour = DateTime.Now.Hour;
 
             // Hours 0–11 map to "morning", 12–16 to "afternoon", and 17–23 to "evening". For
             // example, hour 16 gives "afternoon" and hour 17 gives "evening".
-            if (now < 12)
+            if (hour < 12)
                 TimePeriod = "morning";
-            else if (now < 17)
+            else if (hour < 17)
                 TimePeriod = "afternoon";
             else
                 TimePeriod = "evening";

@@ -190,12 +190,12 @@ namespace MobileHealthFund.Web.Pages.SignIn
 
             // Local clock hour, 0 to 23. Hours 0 to 11 give morning, 12 to 16 afternoon, 17 to 23
             // evening; for example 16:59 is afternoon and 17:00 is evening.
-            int runtime = DateTime.Now.Hour;
-            if (runtime < 12)
+            int hour = DateTime.Now.Hour;
+            if (hour < 12)
             {
                 TimePeriod = "morning";
             }
-            else if (runtime < 17)
+            else if (hour < 17)
             {
                 TimePeriod = "afternoon";
             }
