@@ -37,9 +37,9 @@ namespace MobileHealthFund.Web.Pages.Payment
                 content.AddAttribute(9, "ErrorText", ViewModel.PaymentAmountErrorMessage);
                 content.AddAttribute(10, "IsError", !string.IsNullOrWhiteSpace(ViewModel.PaymentAmountErrorMessage));
                 content.AddAttribute(11, "IsPayment", true);
-                // Typed changes to the amount go through ClickHandler, which normalises the dollar
+                // Typed changes to the amount go through PaymentAmountChangedHandler, which normalises the dollar
                 // sign and recalculates the paid-to date.
-                content.AddAttribute(12, "PaymentAmountChanged", EventCallback.Factory.Create<string>(this, ClickHandler));
+                content.AddAttribute(12, "PaymentAmountChanged", EventCallback.Factory.Create<string>(this, PaymentAmountChangedHandler));
                 content.AddAttribute(13, "Value", ViewModel.PaymentAmount);
                 content.AddAttribute(14, "ValueChanged", EventCallback.Factory.Create<string>(this, value =>
                 {
@@ -102,12 +102,12 @@ namespace MobileHealthFund.Web.Pages.Payment
         /// Rebuilds the amount with exactly one leading "$": "12.50" becomes "$12.50" and "$1$2"
         /// becomes "$12". Null or empty input leaves the amount empty.
         /// </summary>
-        private void ClickHandler(string newMessage)
+        private void PaymentAmountChangedHandler(string amountText)
         {
             string amount = string.Empty;
-            if (!string.IsNullOrEmpty(newMessage) || newMessage == "$")
+            if (!string.IsNullOrEmpty(amountText) || amountText == "$")
             {
-                amount = "$" + newMessage.Replace("$", "");
+                amount = "$" + amountText.Replace("$", "");
             }
             // The amount is stored before the calculation runs, so the command works on the
             // normalised text.
