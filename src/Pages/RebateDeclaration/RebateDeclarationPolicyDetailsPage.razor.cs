@@ -20,7 +20,7 @@ namespace MobileHealthFund.Web.Pages.RebateDeclaration
             // navigation happen there, not in the page.
             __builder.AddAttribute(2, "NextCommand", (object)new System.Func<System.Threading.Tasks.Task>(async () =>
             {
-                await ViewModel.NextCommand.ExecuteAsync((object)null);
+                await ViewModel.NextCommand.ExecuteAsync(null);
             }
             ));
             // This is a flow step for an already identified member, so the sign-in help text is
