@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -262,19 +261,14 @@ namespace MobileHealthFund.Web.Pages.AddClaim
 
             ViewModel.ErrorText = string.Empty;
 
-            // At most 10 files are accepted per selection. Picking more makes GetMultipleFiles
-            // throw, so no file from that batch is added and the maximum message is shown.
-            IReadOnlyList<IBrowserFile> files;
-            try
-            {
-                files = e.GetMultipleFiles(10);
-            }
-            catch (InvalidOperationException)
+            // At most 10 files are accepted per selection. A larger selection is refused here, so
+            // no file from that batch is added and the maximum message is shown.
+            if (e.FileCount > 10)
             {
                 ViewModel.ErrorText = Resources.MaximumImagesSelectedMessage;
-                StateHasChanged();
                 return;
             }
+            var files = e.GetMultipleFiles(10);
             var errorList = "";
             foreach (var file in files)
             {
