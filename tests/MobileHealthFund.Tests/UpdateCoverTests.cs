@@ -59,6 +59,9 @@ namespace MobileHealthFund.Tests
 
             var aboutYou = app.Context.Render<AboutYouPage>();
             aboutYou.Find("input[id='111']").Change("Yes");
+            // Declining the rebate is an answer of its own, so its option shows as chosen.
+            aboutYou.WaitForAssertion(() => aboutYou.Find("input[id='16']").Change("4"));
+            aboutYou.WaitForAssertion(() => Assert.True(aboutYou.Find("input[id='16']").HasAttribute("checked")));
             aboutYou.WaitForAssertion(() => aboutYou.Find("input[id='12']").Change("0"));
             aboutYou.Find("form").Submit();
             aboutYou.WaitForAssertion(() => Current<ChooseHospitalCoverViewModel>());

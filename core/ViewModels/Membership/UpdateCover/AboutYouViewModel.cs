@@ -21,7 +21,7 @@ namespace Fusion.MobileHealthFund.Core.ViewModels.Membership.UpdateCover
 
         public bool HasHadHospitalCoverSince { get => _hasHadHospitalCoverSince; set => SetProperty(ref _hasHadHospitalCoverSince, value); }
 
-        /// <summary>0 to 3, lowest income first; null when the member claims no rebate.</summary>
+        /// <summary>0 to 3, lowest income first; 4 when the member claims no rebate, null before an answer.</summary>
         public int? IncomeTier { get => _incomeTier; set => SetProperty(ref _incomeTier, value); }
 
         public IMvxAsyncCommand NextCommand { get; }

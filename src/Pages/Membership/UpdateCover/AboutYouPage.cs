@@ -309,7 +309,7 @@ namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
                             __builder2.AddAttribute(
                                 137,
                                 "onchange",
-                                (Action)(() => this.IncomeTier(null)));
+                                (Action)(() => this.IncomeTier(4)));
                             __builder2.CloseElement();
                         }
                         else
@@ -323,7 +323,7 @@ namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
                             __builder2.AddAttribute(
                                 144,
                                 "onchange",
-                                (Action)(() => this.IncomeTier(null)));
+                                (Action)(() => this.IncomeTier(4)));
                             __builder2.CloseElement();
                         }
                         __builder2.OpenElement(145, "label");
@@ -357,7 +357,7 @@ namespace MobileHealthFund.Web.Pages.Membership.UpdateCover
         }
 
         /// <summary>
-        /// Null is accepted and stored as is; the last income option relies on this.
+        /// Stores the chosen tier; the last income option, declining the rebate, stores 4.
         /// </summary>
         public void IncomeTier(int? value)
         {
